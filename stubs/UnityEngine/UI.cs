@@ -535,7 +535,7 @@ namespace UnityEngine
             {
                 foreach (Object o in Runtime.FindAll(typeof(Camera)))
                 {
-                    if (((Camera)o).CompareTag("MainCamera"))
+                    if (((Camera)o).enabled && ((Camera)o).CompareTag("MainCamera"))
                         return (Camera)o;
                 }
                 return null;
