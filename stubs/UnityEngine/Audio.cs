@@ -1,7 +1,7 @@
 // A stand-in for the Unity engine (not the engine itself): sounds are timed but never heard.
 using System;
 using System.Collections.Generic;
-using UnityEngine.Audio;
+using System.Text;
 
 namespace UnityEngine
 {
@@ -20,12 +20,12 @@ namespace UnityEngine
         internal static AudioClip FromFile(byte[] b, string ext)
         {
             AudioClip clip = new AudioClip();
-            if (ext == ".wav" && b.Length >= 12)
+            if (ext == ".wav")
             {
-                int byteRate = 0, i = 12;
-                while (i + 8 <= b.Length)
+                int byteRate = 0;
+                for (int i = 12; i + 8 <= b.Length;)
                 {
-                    string id = System.Text.Encoding.ASCII.GetString(b, i, 4);
+                    string id = Encoding.ASCII.GetString(b, i, 4);
                     int size = BitConverter.ToInt32(b, i + 4);
                     if (id == "fmt " && i + 20 <= b.Length)
                         byteRate = BitConverter.ToInt32(b, i + 16);
@@ -40,22 +40,14 @@ namespace UnityEngine
                 long granule = 0;
                 for (int i = 0; i + 27 <= b.Length; i++)
                 {
-                    if (rate == 0 && b[i] == 1 && i + 16 <= b.Length && System.Text.Encoding.ASCII.GetString(b, i + 1, 6) == "vorbis")
+                    if (rate == 0 && b[i] == 1 && Encoding.ASCII.GetString(b, i + 1, 6) == "vorbis")
                         rate = BitConverter.ToInt32(b, i + 12);
-                    else if (b[i] == 'O' && b[i + 1] == 'g' && b[i + 2] == 'g' && b[i + 3] == 'S')
+                    else if (Encoding.ASCII.GetString(b, i, 4) == "OggS")
                         granule = Math.Max(granule, BitConverter.ToInt64(b, i + 6));
                 }
                 if (rate > 0)
                     clip.m_Length = granule / (float)rate;
             }
-            return clip;
-        }
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            AudioClip clip = new AudioClip();
-            clip.name = name;
-            clip.m_Length = frequency > 0 ? lengthSamples / (float)frequency : 0f;
             return clip;
         }
     }
@@ -66,10 +58,6 @@ namespace UnityEngine
         #region Fields
         public AudioClip clip;
         public bool loop;
-        public bool mute;
-        public bool playOnAwake = true;
-        public float pitch = 1f;
-        public AudioMixerGroup outputAudioMixerGroup;
         [SerializeField] private float m_Volume = 1f;
         [NonSerialized] private bool m_playing;
         [NonSerialized] private float m_time;
@@ -100,9 +88,7 @@ namespace UnityEngine
         #region Methods
         public void Play()
         {
-            if (clip == null)
-                return;
-            m_playing = true;
+            m_playing = clip != null;
             m_time = 0f;
         }
 
@@ -113,17 +99,8 @@ namespace UnityEngine
             m_oneShots.Clear();
         }
 
-        public void Pause()
-        {
-            m_playing = false;
-        }
-
-        public void UnPause()
-        {
-            m_playing = clip != null;
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
+        /// <summary>Plays a clip over the current one, for its length.</summary>
+        public void PlayOneShot(AudioClip clip)
         {
             if (clip != null)
                 m_oneShots.Add(clip.length);
@@ -145,7 +122,9 @@ namespace UnityEngine
             if (m_time < length)
                 return;
             if (loop && length > 0f)
+            {
                 m_time %= length;
+            }
             else
             {
                 m_playing = false;

@@ -26,17 +26,6 @@ namespace UnityEngine
             set { m_gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
-        public bool CompareTag(string value)
-        {
-            return m_gameObject.CompareTag(value);
-        }
-
         public T GetComponent<T>()
         {
             return m_gameObject.GetComponent<T>();
@@ -45,11 +34,6 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             return m_gameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_gameObject.GetComponents<T>();
         }
 
         /// <summary>Searches this object, then its children depth first (active ones unless includeInactive).</summary>
@@ -70,7 +54,11 @@ namespace UnityEngine
         {
             if (!includeInactive && !t.gameObject.activeInHierarchy)
                 return;
-            list.AddRange(t.gameObject.GetComponents<T>());
+            foreach (Component c in t.gameObject.m_components)
+            {
+                if (!c.m_destroyed && c is T)
+                    list.Add((T)(object)c);
+            }
             foreach (Transform child in t.m_children.ToArray())
                 Collect(child, includeInactive, list);
         }
@@ -86,11 +74,6 @@ namespace UnityEngine
                     return c;
             }
             return default(T);
-        }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            m_gameObject.SendMessage(methodName, value, options);
         }
     }
 
@@ -133,56 +116,23 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Runtime.StartCoroutine(this, routine, null);
+            return Runtime.StartCoroutine(this, routine);
         }
 
-        public Coroutine StartCoroutine(string methodName, object value = null)
+        public Coroutine StartCoroutine(string methodName)
         {
-            object r = Runtime.Invoke(this, methodName, value);
-            return Runtime.StartCoroutine(this, r as IEnumerator, methodName);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-                routine.m_done = true;
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Runtime.StopCoroutines(this, c => c.m_root == routine);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Runtime.StopCoroutines(this, c => c.m_method == methodName);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Runtime.StopCoroutines(this, c => true);
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            StartCoroutine(Runtime.Later(this, methodName, time));
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
+            return Runtime.StartCoroutine(this, Runtime.Invoke(this, methodName) as IEnumerator);
         }
     }
 
-    /// <summary>Position, scale and place in the hierarchy (no rotation is kept).</summary>
-    public partial class Transform : Component, IEnumerable
+    /// <summary>Position, scale and place in the hierarchy (no rotation).</summary>
+    public partial class Transform : Component
     {
         #region Fields
         [NonSerialized] internal Transform m_parent;
         [NonSerialized] internal List<Transform> m_children = new List<Transform>();
         [SerializeField] private Vector3 m_LocalPosition;
         [SerializeField] private Vector3 m_LocalScale = Vector3.one;
-        public Quaternion localRotation = Quaternion.identity;
         #endregion
 
         #region Properties
@@ -197,14 +147,6 @@ namespace UnityEngine
             get { return m_LocalScale; }
             set { m_LocalScale = value; }
         }
-
-        public Quaternion rotation
-        {
-            get { return localRotation; }
-            set { localRotation = value; }
-        }
-
-        public Vector3 localEulerAngles { get; set; }
 
         public Vector3 position
         {
@@ -249,7 +191,6 @@ namespace UnityEngine
         {
             m_LocalPosition = other.localPosition;
             m_LocalScale = other.m_LocalScale;
-            localRotation = other.localRotation;
         }
 
         public void SetParent(Transform parent)
@@ -289,42 +230,15 @@ namespace UnityEngine
             return m_children[index];
         }
 
-        /// <summary>Finds a child by name, or by a path of names separated by '/'.</summary>
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                t = t.m_children.Find(c => c.name == part);
-                if (t == null)
-                    return null;
-            }
-            return t;
-        }
-
+        /// <summary>Finds a direct child by name.</summary>
         public Transform FindChild(string n)
         {
-            return Find(n);
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.m_parent)
-            {
-                if (t == p)
-                    return true;
-            }
-            return false;
+            return m_children.Find(c => c.name == n);
         }
 
         public void SetAsLastSibling()
         {
             SetSiblingIndex(int.MaxValue);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
         }
 
         public void SetSiblingIndex(int index)
@@ -340,17 +254,6 @@ namespace UnityEngine
         {
             return m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
         }
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in m_children.ToArray())
-                c.SetParent(null);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return m_children.ToArray().GetEnumerator();
-        }
         #endregion
     }
 
@@ -361,14 +264,6 @@ namespace UnityEngine
         {
             Horizontal,
             Vertical
-        }
-
-        public enum Edge
-        {
-            Left,
-            Right,
-            Top,
-            Bottom
         }
 
         #region Fields
@@ -384,7 +279,6 @@ namespace UnityEngine
         public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
         public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
         public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
-        public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
         public Vector2 anchoredPosition { get { return m_AnchoredPosition; } set { m_AnchoredPosition = value; } }
 
         public Vector3 anchoredPosition3D
@@ -394,28 +288,6 @@ namespace UnityEngine
             {
                 m_AnchoredPosition = new Vector2(value.x, value.y);
                 m_Z = value.z;
-            }
-        }
-
-        public Vector2 offsetMin
-        {
-            get { return m_AnchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot); }
-            set
-            {
-                Vector2 d = value - offsetMin;
-                m_SizeDelta -= d;
-                m_AnchoredPosition += Vector2.Scale(d, Vector2.one - m_Pivot);
-            }
-        }
-
-        public Vector2 offsetMax
-        {
-            get { return m_AnchoredPosition + Vector2.Scale(m_SizeDelta, Vector2.one - m_Pivot); }
-            set
-            {
-                Vector2 d = value - offsetMax;
-                m_SizeDelta += d;
-                m_AnchoredPosition += Vector2.Scale(d, m_Pivot);
             }
         }
 
@@ -468,7 +340,6 @@ namespace UnityEngine
         internal override void CopyFrom(Transform other)
         {
             localScale = other.localScale;
-            localRotation = other.localRotation;
             localPosition = other.localPosition;
         }
 
@@ -479,32 +350,6 @@ namespace UnityEngine
             Vector2 d = m_SizeDelta;
             d[i] = size - parentRect.size[i] * (m_AnchorMax[i] - m_AnchorMin[i]);
             m_SizeDelta = d;
-        }
-
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-        {
-            int i = (edge == Edge.Top || edge == Edge.Bottom) ? 1 : 0;
-            bool end = edge == Edge.Top || edge == Edge.Right;
-            float a = end ? 1f : 0f;
-            Vector2 min = m_AnchorMin, max = m_AnchorMax, pos = m_AnchoredPosition, sd = m_SizeDelta;
-            min[i] = a;
-            max[i] = a;
-            sd[i] = size;
-            pos[i] = end ? -inset - size * (1f - m_Pivot[i]) : inset + size * m_Pivot[i];
-            m_AnchorMin = min;
-            m_AnchorMax = max;
-            m_SizeDelta = sd;
-            m_AnchoredPosition = pos;
-        }
-
-        public void GetWorldCorners(Vector3[] corners)
-        {
-            Rect r = rect;
-            Vector3 s = lossyScale, p = position;
-            corners[0] = p + Vector3.Scale(s, new Vector3(r.xMin, r.yMin, 0));
-            corners[1] = p + Vector3.Scale(s, new Vector3(r.xMin, r.yMax, 0));
-            corners[2] = p + Vector3.Scale(s, new Vector3(r.xMax, r.yMax, 0));
-            corners[3] = p + Vector3.Scale(s, new Vector3(r.xMax, r.yMin, 0));
         }
         #endregion
     }

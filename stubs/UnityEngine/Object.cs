@@ -24,16 +24,6 @@ namespace UnityEngine
         #endregion
 
         #region Methods
-        public int GetInstanceID()
-        {
-            return m_id;
-        }
-
-        public override string ToString()
-        {
-            return name + " (" + GetType().FullName + ")";
-        }
-
         public override bool Equals(object other)
         {
             Object o = other as Object;
@@ -70,14 +60,15 @@ namespace UnityEngine
             return !IsNull(o);
         }
 
-        /// <summary>Destroys the object at the end of the frame (or after t seconds).</summary>
-        public static void Destroy(Object obj, float t = 0f)
+        /// <summary>Destroys the object at the end of the frame.</summary>
+        public static void Destroy(Object obj)
         {
-            Runtime.Destroy(obj, t);
+            if (!IsNull(obj))
+                Runtime.pending.Add(obj);
         }
 
         /// <summary>Destroys the object at once.</summary>
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
+        public static void DestroyImmediate(Object obj)
         {
             Runtime.DestroyNow(obj);
         }
@@ -110,44 +101,10 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return new List<Object>(Runtime.FindAll(type)).ToArray();
-        }
-
         /// <summary>Copies a game object with its children and components (or a component's game object, or an asset).</summary>
-        public static Object Instantiate(Object original)
-        {
-            return Cloner.Clone(original, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Clone(original, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = (T)Cloner.Clone(original, null);
-            GameObject go = copy as GameObject ?? (copy is Component ? ((Component)(Object)copy).gameObject : null);
-            if (go != null)
-                go.transform.position = position;
-            return copy;
+            return (T)Cloner.Clone(original);
         }
         #endregion
     }
@@ -167,23 +124,16 @@ namespace UnityEngine
         [NonSerialized] internal bool m_kept;
         [NonSerialized] internal bool m_asset;
         public int layer;
-        public string tag = "Untagged";
         #endregion
 
         #region Constructors
-        public GameObject() : this("New Game Object")
-        {
-        }
-
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             Transform t = new Transform();
             t.m_gameObject = this;
             m_components.Add(t);
             Runtime.objects.Add(this);
-            foreach (Type type in components)
-                AddComponent(type);
         }
 
         /// <summary>Builds an empty object with no transform (used by Instantiate).</summary>
@@ -194,11 +144,6 @@ namespace UnityEngine
         #endregion
 
         #region Properties
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public Transform transform
         {
             get { return (Transform)m_components[0]; }
@@ -241,11 +186,6 @@ namespace UnityEngine
                 Runtime.Deactivate(this);
         }
 
-        public bool CompareTag(string value)
-        {
-            return tag == value;
-        }
-
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -266,11 +206,8 @@ namespace UnityEngine
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                {
-                    if (t != null && GetComponent(t) == null)
-                        AddComponent(t);
-                }
+                if (GetComponent(req.m_type) == null)
+                    AddComponent(req.m_type);
             }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_gameObject = this;
@@ -327,16 +264,6 @@ namespace UnityEngine
             return transform.GetComponentInChildren<T>(includeInactive);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return transform.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return transform.GetComponentInParent<T>();
-        }
-
         /// <summary>Calls the named method on every script of this object.</summary>
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -350,30 +277,10 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
-        /// <summary>Finds an active object by name, or by a path of names separated by '/'.</summary>
+        /// <summary>Finds an active object by name.</summary>
         public static GameObject Find(string name)
         {
-            string[] parts = name.Trim('/').Split('/');
-            foreach (GameObject go in Runtime.objects.ToArray())
-            {
-                if (!go.live || go.name != parts[parts.Length - 1])
-                    continue;
-                Transform t = go.transform;
-                int i = parts.Length - 2;
-                while (i >= 0 && t.m_parent != null && t.m_parent.name == parts[i])
-                {
-                    t = t.m_parent;
-                    i--;
-                }
-                if (i < 0 && (!name.StartsWith("/") || t.m_parent == null))
-                    return go;
-            }
-            return null;
+            return Runtime.objects.Find(go => go.live && go.name == name);
         }
         #endregion
     }

@@ -83,7 +83,7 @@ namespace UnityEngine
                 Texture2D tex = Texture2D.FromHeader(bytes);
                 tex.name = Path.GetFileNameWithoutExtension(file);
                 if (type == typeof(Sprite))
-                    return Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
+                    return Sprite.Create(tex);
                 return type.IsAssignableFrom(typeof(Texture2D)) ? tex : null;
             }
             if (ext == ".wav" || ext == ".ogg" || ext == ".mp3")
@@ -96,14 +96,6 @@ namespace UnityEngine
     public partial class TextAsset : Object
     {
         private readonly byte[] m_bytes;
-
-        public TextAsset() : this(new byte[0])
-        {
-        }
-
-        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text))
-        {
-        }
 
         internal TextAsset(byte[] bytes)
         {
@@ -124,31 +116,13 @@ namespace UnityEngine
                 return Encoding.UTF8.GetString(m_bytes, skip, m_bytes.Length - skip);
             }
         }
-
-        public override string ToString()
-        {
-            return text;
-        }
-    }
-
-    public partial class Texture : Object
-    {
-        public int width;
-        public int height;
     }
 
     /// <summary>An image: only its pixel size is known.</summary>
-    public partial class Texture2D : Texture
+    public partial class Texture2D : Object
     {
-        public Texture2D()
-        {
-        }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
+        public int width;
+        public int height;
 
         /// <summary>Reads the pixel size from a PNG (IHDR) or JPEG (SOF marker) header.</summary>
         internal static Texture2D FromHeader(byte[] b)
@@ -180,22 +154,19 @@ namespace UnityEngine
     /// <summary>An image to draw on UI: a texture and a rectangle of it.</summary>
     public partial class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
+        [SerializeField] private Rect m_Rect;
 
-        public Rect textureRect
+        /// <summary>The image's rectangle in pixels.</summary>
+        public Rect rect
         {
-            get { return rect; }
+            get { return m_Rect; }
         }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        /// <summary>A sprite over the whole texture.</summary>
+        internal static Sprite Create(Texture2D texture)
         {
             Sprite s = new Sprite();
-            s.texture = texture;
-            s.rect = rect;
-            s.pivot = pivot;
-            s.name = texture == null ? "" : texture.name;
+            s.m_Rect = new Rect(0f, 0f, texture.width, texture.height);
             return s;
         }
     }

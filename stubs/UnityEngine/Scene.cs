@@ -17,17 +17,6 @@ namespace UnityEngine.SceneManagement
         {
             get { return m_name ?? ""; }
         }
-
-        public bool IsValid()
-        {
-            return !string.IsNullOrEmpty(m_name);
-        }
-    }
-
-    public enum LoadSceneMode
-    {
-        Single,
-        Additive
     }
 
     /// <summary>
@@ -38,8 +27,6 @@ namespace UnityEngine.SceneManagement
     {
         internal static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
         internal static Scene s_active = new Scene("");
-
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene()
         {
@@ -59,22 +46,14 @@ namespace UnityEngine.SceneManagement
         /// <summary>Loads at the end of the current (or next) frame; the operation is then done.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
-            AsyncOperation op = new AsyncOperation();
             if (!Known(sceneName))
                 return null;
-            Action load = null;
-            load = () =>
+            AsyncOperation op = new AsyncOperation();
+            Runtime.s_pendingScene = () =>
             {
-                if (!op.allowSceneActivation)
-                {
-                    op.progress = 0.9f;
-                    Runtime.s_pendingScene = load;
-                    return;
-                }
                 Load(sceneName);
                 op.Finish();
             };
-            Runtime.s_pendingScene = load;
             return op;
         }
 
@@ -93,11 +72,9 @@ namespace UnityEngine.SceneManagement
                 if (!go.m_destroyed && go.transform.m_parent == null && !go.m_kept && !go.m_asset)
                     Runtime.DestroyNow(go);
             }
-            Runtime.pending.RemoveAll(p => Object.IsNull(p.Key));
+            Runtime.pending.RemoveAll(Object.IsNull);
             s_active = new Scene(sceneName);
             s_scenes[sceneName]();
-            if (sceneLoaded != null)
-                sceneLoaded(s_active, LoadSceneMode.Single);
         }
     }
 }

@@ -25,8 +25,7 @@ namespace UnityEngine
                 foreach (KeyValuePair<string, double> p in s_progress)
                     list.Add(new Achievement { id = p.Key, percentCompleted = p.Value });
             }
-            if (callback != null)
-                callback(list.ToArray());
+            callback(list.ToArray());
         }
 
         /// <summary>Counts the call in Host.achievementsShown.</summary>
@@ -48,24 +47,9 @@ namespace UnityEngine
                 callback(ok);
         }
 
-        public static IAchievement CreateAchievement()
-        {
-            return new Achievement();
-        }
-
         internal partial class LocalUser : ILocalUser
         {
             public bool authenticated { get; private set; }
-
-            public string userName
-            {
-                get { return authenticated ? "Player" : ""; }
-            }
-
-            public string id
-            {
-                get { return authenticated ? "1" : "0"; }
-            }
 
             public void Authenticate(Action<bool> callback)
             {
@@ -73,53 +57,27 @@ namespace UnityEngine
                 if (callback != null)
                     callback(authenticated);
             }
-
-            public void Authenticate(Action<bool, string> callback)
-            {
-                authenticated = Host.socialSignIn;
-                if (callback != null)
-                    callback(authenticated, authenticated ? null : "Sign-in failed");
-            }
         }
 
         internal partial class Achievement : IAchievement
         {
             public string id { get; set; }
             public double percentCompleted { get; set; }
-
-            public bool completed
-            {
-                get { return percentCompleted >= 100.0; }
-            }
-
-            public void ReportProgress(Action<bool> callback)
-            {
-                Social.ReportProgress(id, percentCompleted, callback);
-            }
         }
     }
 }
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface IUserProfile
-    {
-        string userName { get; }
-        string id { get; }
-    }
-
-    public interface ILocalUser : IUserProfile
+    public interface ILocalUser
     {
         bool authenticated { get; }
         void Authenticate(Action<bool> callback);
-        void Authenticate(Action<bool, string> callback);
     }
 
     public interface IAchievement
     {
         string id { get; set; }
         double percentCompleted { get; set; }
-        bool completed { get; }
-        void ReportProgress(Action<bool> callback);
     }
 }

@@ -7,33 +7,10 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public enum HorizontalWrapMode
-    {
-        Wrap,
-        Overflow
-    }
-
     /// <summary>The mesh a graphic would fill.</summary>
-    public partial class VertexHelper : IDisposable
+    public partial class VertexHelper
     {
-        private readonly List<Vector3> m_vertices = new List<Vector3>();
-
-        public int currentVertCount
-        {
-            get { return m_vertices.Count; }
-        }
-
-        public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
-        {
-            m_vertices.Add(position);
-        }
-
         public void Clear()
-        {
-            m_vertices.Clear();
-        }
-
-        public void Dispose()
         {
         }
     }
@@ -41,7 +18,7 @@ namespace UnityEngine.UI
     /// <summary>Something drawn on a canvas: a colour and a rectangle.</summary>
     public abstract partial class Graphic : UIBehaviour
     {
-        [SerializeField] private Color m_Color = Color.white;
+        [SerializeField] private Color m_Color = new Color(1f, 1f, 1f, 1f);
         [SerializeField] private bool m_RaycastTarget = true;
 
         public virtual Color color
@@ -61,62 +38,26 @@ namespace UnityEngine.UI
             get { return transform as RectTransform; }
         }
 
-        public Canvas canvas
-        {
-            get { return GetComponentInParent<Canvas>(); }
-        }
-
-        public virtual void SetAllDirty()
-        {
-            SetMaterialDirty();
-            SetVerticesDirty();
-        }
-
         public virtual void SetMaterialDirty()
         {
         }
 
-        /// <summary>Refills the mesh at once (there is no render loop to wait for).</summary>
         public virtual void SetVerticesDirty()
         {
-            using (VertexHelper vh = new VertexHelper())
-                OnPopulateMesh(vh);
         }
 
         protected virtual void OnPopulateMesh(VertexHelper vh)
         {
             vh.Clear();
         }
-
-        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-            Color c = color;
-            c.a = alpha;
-            color = c;
-        }
     }
 
-    public abstract partial class MaskableGraphic : Graphic
+    /// <summary>Text with a plain measure: a character is fontSize/2 wide, a line fontSize high; rich-text tags are not counted.</summary>
+    public partial class Text : Graphic
     {
-        public bool maskable = true;
-    }
-
-    /// <summary>Text with a plain measure: a character is fontSize/2 wide, a line fontSize × lineSpacing high.</summary>
-    public partial class Text : MaskableGraphic
-    {
-        #region Fields
         [SerializeField] private string m_Text = "";
-        public Font font;
         public int fontSize = 14;
-        public FontStyle fontStyle;
-        public float lineSpacing = 1f;
-        public bool supportRichText = true;
-        public bool resizeTextForBestFit;
-        public TextAnchor alignment;
-        public HorizontalWrapMode horizontalOverflow;
-        #endregion
 
-        #region Properties
         public virtual string text
         {
             get { return m_Text; }
@@ -125,11 +66,7 @@ namespace UnityEngine.UI
 
         private string[] lines
         {
-            get
-            {
-                string t = supportRichText ? Regex.Replace(m_Text, "<[^>]*>", "") : m_Text;
-                return t.Replace("\r", "").Split('\n');
-            }
+            get { return Regex.Replace(m_Text, "<[^>]*>", "").Replace("\r", "").Split('\n'); }
         }
 
         /// <summary>The widest line, unwrapped.</summary>
@@ -149,21 +86,17 @@ namespace UnityEngine.UI
         {
             get
             {
-                float width = rectTransform == null ? 0f : rectTransform.rect.width;
+                float width = rectTransform.rect.width;
                 int count = 0;
                 foreach (string line in lines)
-                {
-                    float w = line.Length * fontSize * 0.5f;
-                    count += horizontalOverflow == HorizontalWrapMode.Wrap && width > 0f ? Math.Max(1, (int)Math.Ceiling(w / width)) : 1;
-                }
-                return count * fontSize * lineSpacing;
+                    count += width > 0f ? Math.Max(1, (int)Math.Ceiling(line.Length * fontSize * 0.5f / width)) : 1;
+                return count * fontSize;
             }
         }
-        #endregion
     }
 
     /// <summary>A sprite drawn in a rectangle.</summary>
-    public partial class Image : MaskableGraphic
+    public partial class Image : Graphic
     {
         public enum Type
         {
@@ -174,25 +107,8 @@ namespace UnityEngine.UI
         }
 
         public Sprite sprite;
-        public Sprite overrideSprite;
         public Type type;
         public bool preserveAspect;
-        public float fillAmount = 1f;
-
-        public float preferredWidth
-        {
-            get { return sprite == null ? 0f : sprite.rect.width; }
-        }
-
-        public float preferredHeight
-        {
-            get { return sprite == null ? 0f : sprite.rect.height; }
-        }
-    }
-
-    public partial class RawImage : MaskableGraphic
-    {
-        public Texture texture;
     }
 
     /// <summary>Something the user can interact with.</summary>
@@ -208,18 +124,11 @@ namespace UnityEngine.UI
 
         [SerializeField] private bool m_Interactable = true;
         public Transition transition = Transition.ColorTint;
-        public Graphic targetGraphic;
 
         public bool interactable
         {
             get { return m_Interactable; }
             set { m_Interactable = value; }
-        }
-
-        public Image image
-        {
-            get { return targetGraphic as Image; }
-            set { targetGraphic = value; }
         }
 
         /// <summary>Interactable, and no canvas group above forbids it.</summary>
@@ -248,7 +157,7 @@ namespace UnityEngine.UI
     }
 
     /// <summary>A button: onClick runs when the host clicks it (Host.Click).</summary>
-    public partial class Button : Selectable, IPointerClickHandler
+    public partial class Button : Selectable
     {
         [Serializable]
         public partial class ButtonClickedEvent : UnityEvent
@@ -262,15 +171,9 @@ namespace UnityEngine.UI
             get { return m_OnClick; }
             set { m_OnClick = value; }
         }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (IsActive() && IsInteractable())
-                m_OnClick.Invoke();
-        }
     }
 
-    /// <summary>A single-line text field; setting text raises onValueChanged.</summary>
+    /// <summary>A text field; setting text raises onValueChanged.</summary>
     public partial class InputField : Selectable
     {
         [Serializable]
@@ -284,8 +187,6 @@ namespace UnityEngine.UI
         }
 
         [SerializeField] private string m_Text = "";
-        public int characterLimit;
-        public Text textComponent;
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public SubmitEvent onEndEdit = new SubmitEvent();
 
@@ -295,19 +196,15 @@ namespace UnityEngine.UI
             set
             {
                 string v = value ?? "";
-                if (characterLimit > 0 && v.Length > characterLimit)
-                    v = v.Substring(0, characterLimit);
                 if (v == m_Text)
                     return;
                 m_Text = v;
-                if (textComponent != null)
-                    textComponent.text = v;
                 onValueChanged.Invoke(v);
             }
         }
     }
 
-    /// <summary>A choice among options; setting value raises onValueChanged.</summary>
+    /// <summary>A choice among options; setting value (clamped to the options) raises onValueChanged.</summary>
     public partial class Dropdown : Selectable
     {
         [Serializable]
@@ -319,11 +216,6 @@ namespace UnityEngine.UI
         public partial class OptionData
         {
             public string text;
-            public Sprite image;
-
-            public OptionData()
-            {
-            }
 
             public OptionData(string text)
             {
@@ -347,25 +239,9 @@ namespace UnityEngine.UI
                 onValueChanged.Invoke(v);
             }
         }
-
-        public void AddOptions(List<string> texts)
-        {
-            foreach (string t in texts)
-                options.Add(new OptionData(t));
-        }
-
-        public void ClearOptions()
-        {
-            options.Clear();
-            m_Value = 0;
-        }
-
-        public void RefreshShownValue()
-        {
-        }
     }
 
-    /// <summary>A value between min and max; setting value raises onValueChanged.</summary>
+    /// <summary>A value between 0 and 1; setting value raises onValueChanged.</summary>
     public partial class Slider : Selectable
     {
         [Serializable]
@@ -374,9 +250,6 @@ namespace UnityEngine.UI
         }
 
         [SerializeField] private float m_Value;
-        public float minValue;
-        public float maxValue = 1f;
-        public bool wholeNumbers;
         public SliderEvent onValueChanged = new SliderEvent();
 
         public float value
@@ -384,20 +257,12 @@ namespace UnityEngine.UI
             get { return m_Value; }
             set
             {
-                float v = Mathf.Clamp(value, minValue, maxValue);
-                if (wholeNumbers)
-                    v = Mathf.RoundToInt(v);
+                float v = Mathf.Clamp01(value);
                 if (v == m_Value)
                     return;
                 m_Value = v;
                 onValueChanged.Invoke(v);
             }
-        }
-
-        public float normalizedValue
-        {
-            get { return maxValue == minValue ? 0f : (m_Value - minValue) / (maxValue - minValue); }
-            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
         }
     }
 
@@ -405,97 +270,11 @@ namespace UnityEngine.UI
     public partial class ScrollRect : UIBehaviour
     {
         public RectTransform content;
-        public RectTransform viewport;
-        public bool horizontal = true;
-        public bool vertical = true;
-        public Vector2 velocity;
-        public float verticalNormalizedPosition;
-        public float horizontalNormalizedPosition;
-
-        public void StopMovement()
-        {
-            velocity = Vector2.zero;
-        }
-    }
-
-    public partial class Toggle : Selectable
-    {
-        [Serializable]
-        public partial class ToggleEvent : UnityEvent<bool>
-        {
-        }
-
-        [SerializeField] private bool m_IsOn;
-        public ToggleEvent onValueChanged = new ToggleEvent();
-
-        public bool isOn
-        {
-            get { return m_IsOn; }
-            set
-            {
-                if (m_IsOn == value)
-                    return;
-                m_IsOn = value;
-                onValueChanged.Invoke(value);
-            }
-        }
     }
 }
 
 namespace UnityEngine
 {
-    public enum FontStyle
-    {
-        Normal,
-        Bold,
-        Italic,
-        BoldAndItalic
-    }
-
-    public enum TextAnchor
-    {
-        UpperLeft,
-        UpperCenter,
-        UpperRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        LowerLeft,
-        LowerCenter,
-        LowerRight
-    }
-
-    public partial class Font : Object
-    {
-    }
-
-    [Serializable]
-    public partial struct Color32
-    {
-        public byte r;
-        public byte g;
-        public byte b;
-        public byte a;
-
-        public Color32(byte r, byte g, byte b, byte a)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
-
-        public static implicit operator Color32(Color c)
-        {
-            return new Color32((byte)Mathf.RoundToInt(Mathf.Clamp01(c.r) * 255f), (byte)Mathf.RoundToInt(Mathf.Clamp01(c.g) * 255f), (byte)Mathf.RoundToInt(Mathf.Clamp01(c.b) * 255f), (byte)Mathf.RoundToInt(Mathf.Clamp01(c.a) * 255f));
-        }
-
-        public static implicit operator Color(Color32 c)
-        {
-            return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
-        }
-    }
-
     public enum RenderMode
     {
         ScreenSpaceOverlay,
@@ -508,9 +287,6 @@ namespace UnityEngine
     {
         public RenderMode renderMode;
         public int sortingOrder;
-        public bool overrideSorting;
-        public Camera worldCamera;
-        public float scaleFactor = 1f;
     }
 
     /// <summary>Alpha and interaction settings for a UI subtree.</summary>
@@ -525,42 +301,19 @@ namespace UnityEngine
     /// <summary>A camera; renders nothing.</summary>
     public partial class Camera : Behaviour
     {
-        public float orthographicSize = 5f;
-        public bool orthographic;
-
-        /// <summary>The first active camera tagged MainCamera, or null.</summary>
+        /// <summary>The first enabled camera on an active object, or null.</summary>
         public static Camera main
         {
-            get
-            {
-                foreach (Object o in Runtime.FindAll(typeof(Camera)))
-                {
-                    if (((Camera)o).enabled && ((Camera)o).CompareTag("MainCamera"))
-                        return (Camera)o;
-                }
-                return null;
-            }
-        }
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            return position;
+            get { return (Camera)Array.Find(Object.FindObjectsOfType<Camera>(), c => c.enabled); }
         }
     }
 
     public static partial class RectTransformUtility
     {
-        /// <summary>A world point on screen: the stand-in's world space is the screen's, whatever the camera.</summary>
+        /// <summary>A world point on screen: the stand-in's world space is the screen's (an overlay canvas), whatever the camera.</summary>
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
         {
-            return cam == null ? new Vector2(worldPoint.x, worldPoint.y) : (Vector2)cam.WorldToScreenPoint(worldPoint);
-        }
-
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
-        {
-            Vector3[] c = new Vector3[4];
-            rect.GetWorldCorners(c);
-            return screenPoint.x >= c[0].x && screenPoint.x <= c[2].x && screenPoint.y >= c[0].y && screenPoint.y <= c[2].y;
+            return new Vector2(worldPoint.x, worldPoint.y);
         }
     }
 }
