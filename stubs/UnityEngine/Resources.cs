@@ -95,7 +95,7 @@ namespace UnityEngine
     /// <summary>A text or binary file from the Resources folder.</summary>
     public partial class TextAsset : Object
     {
-        private readonly byte[] m_bytes;
+        private byte[] m_bytes;
 
         internal TextAsset(byte[] bytes)
         {
