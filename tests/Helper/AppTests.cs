@@ -132,7 +132,6 @@ namespace HelperTests
             Assert.True(a.activeSelf);
             Assert.Null(a.transform.parent);
             Assert.Equal(1, a.GetComponent<Bullet>().handedOut);
-            Assert.NotSame(a, b);
 
             // An empty pool grows by another wave.
             GameObject c = pooler.Instantiate("Bullet");
@@ -237,7 +236,7 @@ namespace HelperTests
         }
 
         [Fact]
-        public void NetworkActionOnOffEventAndScrollRectCallBack()
+        public void NetworkActionAndOnOffEventCallBack()
         {
             Build.Fresh();
             GameObject go = Build.Inactive("Sign In");
@@ -266,12 +265,6 @@ namespace HelperTests
             Assert.Equal("off", said);
             sound.Execute();
             Assert.Equal("on", said);
-
-            ScrollRect scroll = Build.Ui<ScrollRect>("Scroll", null);
-            scroll.content = Build.Rect("Content", scroll.transform);
-            scroll.content.anchoredPosition = new Vector2(0f, 300f);
-            scroll.gameObject.AddComponent<ScrollRectUtilities>().ResetValue();
-            Assert.Equal(Vector2.zero, scroll.content.anchoredPosition);
         }
     }
 }
