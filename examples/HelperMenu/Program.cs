@@ -23,6 +23,7 @@ namespace HelperMenu
         private static RectTransform m_main;
         private static RectTransform m_settings;
         private static AudioMixer m_mixer = new AudioMixer();
+        private static int m_frames;
         #endregion
 
         #region Main
@@ -44,7 +45,7 @@ namespace HelperMenu
             Run(0.4f);
             Print("Slide done");
 
-            Slider music = menu.Find("Settings/Music").GetComponent<Slider>();
+            Slider music = Find(menu, "Settings/Music").GetComponent<Slider>();
             music.value = 0.8f;
             float volume;
             m_mixer.GetFloat("Music", out volume);
@@ -161,19 +162,28 @@ namespace HelperMenu
         #region Running
         private static void Run(float seconds)
         {
-            Host.Frames(Mathf.RoundToInt(seconds * 60f));
+            int frames = (int)Math.Round(seconds * 60f);
+            Host.Frames(frames);
+            m_frames += frames;
         }
 
         private static void Click(Transform root, string path)
         {
-            Button button = root.Find(path).GetComponent<Button>();
+            Button button = Find(root, path).GetComponent<Button>();
             Console.WriteLine("> click " + path + " (\"" + button.GetComponentInChildren<Text>().text + "\")");
             Host.Click(button);
         }
 
+        private static Transform Find(Transform root, string path)
+        {
+            foreach (string name in path.Split('/'))
+                root = root.FindChild(name);
+            return root;
+        }
+
         private static void Print(string what)
         {
-            Console.WriteLine(string.Format("[{0,4:0.0}s] {1} (Main {2}, Settings {3})", Time.time, what,
+            Console.WriteLine(string.Format("[{0,4:0.0}s] {1} (Main {2}, Settings {3})", m_frames / 60f, what,
                 m_main.gameObject.activeSelf ? "shown" : "hidden", m_settings.gameObject.activeSelf ? "shown" : "hidden"));
         }
 

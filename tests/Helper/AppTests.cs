@@ -208,31 +208,31 @@ namespace HelperTests
             go.SetActive(false);
             ScalableButton scalable = go.AddComponent<ScalableButton>();
             TextColorTransitionButton colors = go.AddComponent<TextColorTransitionButton>();
-            colors.normal = Color.white;
-            colors.highlighted = Color.green;
-            colors.pressed = Color.red;
+            colors.normal = new Color(1f, 1f, 1f, 1f);
+            colors.highlighted = new Color(0f, 1f, 0f, 1f);
+            colors.pressed = new Color(1f, 0f, 0f, 1f);
             go.SetActive(true);
-            PointerEventData pointer = new PointerEventData(null);
-            Assert.Equal(Color.white, label.color);
+            PointerEventData pointer = new PointerEventData();
+            Assert.Equal(new Color(1f, 1f, 1f, 1f), label.color);
 
             colors.OnPointerEnter(pointer);
-            Assert.Equal(Color.green, label.color);
+            Assert.Equal(new Color(0f, 1f, 0f, 1f), label.color);
             scalable.OnPointerDown(pointer);
             colors.OnPointerDown(pointer);
             Host.Frames(10);
             Assert.Equal(new Vector3(0.9f, 0.9f, 1f), go.transform.localScale);
-            Assert.Equal(Color.red, label.color);
+            Assert.Equal(new Color(1f, 0f, 0f, 1f), label.color);
 
             // Leaving while pressed grows back and shows normal; coming back shows pressed.
             scalable.OnPointerExit(pointer);
             colors.OnPointerExit(pointer);
             Host.Frames(10);
             Assert.Equal(Vector3.one, go.transform.localScale);
-            Assert.Equal(Color.white, label.color);
+            Assert.Equal(new Color(1f, 1f, 1f, 1f), label.color);
             colors.OnPointerEnter(pointer);
-            Assert.Equal(Color.red, label.color);
+            Assert.Equal(new Color(1f, 0f, 0f, 1f), label.color);
             colors.OnPointerUp(pointer);
-            Assert.Equal(Color.green, label.color);
+            Assert.Equal(new Color(0f, 1f, 0f, 1f), label.color);
         }
 
         [Fact]

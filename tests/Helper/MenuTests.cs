@@ -46,7 +46,7 @@ namespace HelperTests
             Host.Frames(9);
             // Sliding in over the old panel, whose blocker is up.
             Assert.InRange(options.anchoredPosition.x, 100f, 1100f);
-            Assert.True(main.Find("Blocker").gameObject.activeSelf);
+            Assert.True(main.FindChild("Blocker").gameObject.activeSelf);
             Host.Frames(12);
             Assert.Equal(Vector2.zero, options.anchoredPosition);
             Assert.False(main.gameObject.activeSelf);
@@ -56,7 +56,7 @@ namespace HelperTests
             Assert.True(main.gameObject.activeSelf);
             Host.Frames(20);
             Assert.False(options.gameObject.activeSelf);
-            Assert.False(main.Find("Blocker").gameObject.activeSelf);
+            Assert.False(main.FindChild("Blocker").gameObject.activeSelf);
         }
 
         [Fact]
@@ -204,13 +204,13 @@ namespace HelperTests
             quit.Execute();
             Popup popup = Popup.instance;
             Host.Frames(15);
-            Transform panel = popup.transform.Find("Panel");
+            Transform panel = popup.transform.FindChild("Panel");
             Assert.True(popup.gameObject.activeSelf);
-            Assert.Equal("Do you really want to quit?", panel.Find("Text").GetComponent<Text>().text);
+            Assert.Equal("Do you really want to quit?", panel.FindChild("Text").GetComponent<Text>().text);
             Assert.Equal(1f, panel.GetComponent<CanvasGroup>().alpha);
-            Assert.False(panel.Find("m_ok").gameObject.activeSelf);
+            Assert.False(panel.FindChild("m_ok").gameObject.activeSelf);
 
-            Host.Click(panel.Find("m_cancel").GetComponent<Button>());
+            Host.Click(panel.FindChild("m_cancel").GetComponent<Button>());
             Assert.Equal("no", answer);
             Host.Frames(15);
             Assert.False(popup.gameObject.activeSelf);
@@ -220,8 +220,8 @@ namespace HelperTests
             Popup.instance.Activate("Saved.", Popup.Type.MessageBox, v => ok = v);
             Assert.Same(popup, Popup.instance);
             Host.Frames(15);
-            Assert.False(panel.Find("m_cancel").gameObject.activeSelf);
-            Host.Click(panel.Find("m_ok").GetComponent<Button>());
+            Assert.False(panel.FindChild("m_cancel").gameObject.activeSelf);
+            Host.Click(panel.FindChild("m_ok").GetComponent<Button>());
             Assert.True(ok);
         }
     }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 
 using UnityEngine;
@@ -31,7 +30,8 @@ namespace HelperTests
             music.parameter = "Music";
             music.min = -40f;
             dropdown = Build.Ui<Dropdown>("Quality", menu.transform);
-            dropdown.AddOptions(new List<string> { "Low", "High" });
+            dropdown.options.Add(new Dropdown.OptionData("Low"));
+            dropdown.options.Add(new Dropdown.OptionData("High"));
             QualitySetting quality = dropdown.gameObject.AddComponent<QualitySetting>();
             GameSettingsManager manager = menu.AddComponent<GameSettingsManager>();
             Host.SetField(manager, "m_filePath", "settings.dat");
