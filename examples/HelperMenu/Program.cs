@@ -108,8 +108,7 @@ namespace HelperMenu
         /// <summary>The popup prefab, held under Assets/Prefabs/Popup as the editor holds it.</summary>
         private static void RegisterPopup()
         {
-            RectTransform popup = Rect("Popup", null, Screen.width, Screen.height);
-            popup.gameObject.SetActive(false);
+            RectTransform popup = Host.Prefab("Popup").AddComponent<RectTransform>();
             RectTransform panel = Rect("Panel", popup, 800f, 400f);
             panel.gameObject.AddComponent<CanvasGroup>().alpha = 0f;
             CanvasFade fade = panel.gameObject.AddComponent<CanvasFade>();
@@ -124,7 +123,6 @@ namespace HelperMenu
             Host.SetField(component, "m_popupRectTransform", panel);
             Host.SetField(component, "m_animations", new AnimationBase[] { fade });
             Host.Register("Assets/Prefabs/Popup", popup.gameObject);
-            popup.gameObject.SetActive(true);
         }
 
         private static RectTransform Rect(string name, Transform parent, float width, float height)

@@ -117,9 +117,8 @@ namespace HelperTests
         public void ObjectsPoolerHandsOutAndTakesBackPooledObjects()
         {
             Build.Fresh();
-            GameObject prefab = new GameObject("Bullet");
+            GameObject prefab = Host.Prefab("Bullet");
             prefab.AddComponent<Bullet>();
-            Host.Register("Prefabs/Bullet", prefab);
             GameObject go = Build.Inactive("Pooler");
             ObjectsPooler pooler = go.AddComponent<ObjectsPooler>();
             Host.SetField(pooler, "m_pools", new[] { new ObjectsPooler.Pool { prefab = prefab, instances = 2 } });

@@ -170,7 +170,7 @@ namespace HelperTests
         /// <summary>The popup prefab as the editor holds it under Assets/Prefabs/Popup.</summary>
         private static void RegisterPopup()
         {
-            GameObject go = Build.Inactive("Popup");
+            GameObject go = Host.Prefab("Popup");
             go.AddComponent<RectTransform>();
             RectTransform panel = Build.Rect("Panel", go.transform, 600f, 300f);
             CanvasFade fade = panel.gameObject.AddComponent<CanvasFade>();
@@ -184,7 +184,6 @@ namespace HelperTests
             Host.SetField(popup, "m_popupRectTransform", panel);
             Host.SetField(popup, "m_animations", new AnimationBase[] { fade });
             Host.Register("Assets/Prefabs/Popup", go);
-            go.SetActive(true);
         }
 
         [Fact]
