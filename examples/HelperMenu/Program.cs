@@ -129,7 +129,6 @@ namespace HelperMenu
         {
             RectTransform rt = new GameObject(name).AddComponent<RectTransform>();
             rt.SetParent(parent, false);
-            rt.anchoredPosition = Vector2.zero;
             rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, width);
             rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, height);
             return rt;

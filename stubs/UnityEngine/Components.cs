@@ -337,10 +337,11 @@ namespace UnityEngine
         #endregion
 
         #region Methods
+        /// <summary>A transform that becomes a rect keeps its offset as the anchored position: a new UI object sits at its anchor.</summary>
         internal override void CopyFrom(Transform other)
         {
             localScale = other.localScale;
-            localPosition = other.localPosition;
+            anchoredPosition3D = other.localPosition;
         }
 
         /// <summary>Sets the width or height, keeping anchors and pivot.</summary>

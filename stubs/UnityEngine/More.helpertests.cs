@@ -1,5 +1,4 @@
-// A stand-in for the Unity engine (not the engine itself): the host registers a binary resource as the editor holds
-// it; a curve has an empty constructor, through which Instantiate copies a component's curve.
+// A stand-in for the Unity engine (not the engine itself): the host registers a binary resource as the editor holds it.
 namespace UnityEngine
 {
     public static partial class Host
@@ -8,13 +7,6 @@ namespace UnityEngine
         public static void Register(string path, byte[] bytes)
         {
             Resources.s_registered[path] = new TextAsset(bytes);
-        }
-    }
-
-    public partial class AnimationCurve
-    {
-        public AnimationCurve() : this(new Keyframe[0])
-        {
         }
     }
 }
