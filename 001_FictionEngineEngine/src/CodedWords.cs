@@ -5,8 +5,8 @@ using UnityEngine.UI;
 
 using System.Xml;
 
-using FictionEngine.Engine.Helper.Serialization;
-using FictionEngine.Engine.Helper.Utilities;
+using Helper.Serialization;
+using Helper.Utilities;
 
 namespace FictionEngine.Engine
 {

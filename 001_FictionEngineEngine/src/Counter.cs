@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-using FictionEngine.Engine.Helper.Serialization;
-using FictionEngine.Engine.Helper.Utilities;
+using Helper.Serialization;
+using Helper.Utilities;
 
 namespace FictionEngine.Engine
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using FictionEngine.Engine.Helper.Utilities;
+using Helper.Utilities;
 
 namespace FictionEngine.Engine
 {

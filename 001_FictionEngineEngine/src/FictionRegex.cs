@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 
 using UnityEngine;
 
-using FictionEngine.Engine.Helper.Utilities;
+using Helper.Utilities;
 
 namespace FictionEngine.Engine {
     /// <summary>

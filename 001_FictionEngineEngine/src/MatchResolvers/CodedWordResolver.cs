@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 
 using FictionEngine.Engine;
-using FictionEngine.Engine.Helper.Serialization;
+using Helper.Serialization;
 
 namespace FictionEngine.Engine.MatchResolvers
 {
