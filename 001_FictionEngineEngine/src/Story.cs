@@ -15,11 +15,6 @@ namespace FictionEngine.Engine
 	public class Story : IStory
 	{
 		/// <summary>
-		/// The story files lie in Resources at "Fiction Engine/Stories/&lt;file&gt;_&lt;lang&gt;".
-		/// </summary>
-		public const string storiesFolder = "Fiction Engine/Stories/";
-
-		/// <summary>
 		/// The last story created.
 		/// </summary>
 		public static Story current
@@ -31,6 +26,11 @@ namespace FictionEngine.Engine
 
 
 		#region Variables
+		/// <summary>
+		/// The story files lie in Resources at "Fiction Engine/Stories/&lt;file&gt;_&lt;lang&gt;".
+		/// </summary>
+		private const string m_storiesFolder = "Fiction Engine/Stories/";
+
 		private readonly int m_startHash = Animator.StringToHash("Start");
 
 		private IFictionObject[] m_fictionObjects;
@@ -129,7 +129,7 @@ namespace FictionEngine.Engine
 		public void LoadFile(string file, int lang)
 		{
 			ObjectsContainer container;
-			DataManager.LoadBinaryData(Resources.Load<TextAsset>(storiesFolder + file + "_" + lang).bytes, out container);
+			DataManager.LoadBinaryData(Resources.Load<TextAsset>(m_storiesFolder + file + "_" + lang).bytes, out container);
 
 			m_currentLang = lang;
 			m_last = null;
