@@ -19,12 +19,12 @@ public class EffectsTests : EngineTest
 
         Story story = Load(9,
             Obj("Start", 1, 2, 3, 4, 5, 6).Effects(
-                new ActivateTags { hashedTags = H("a", "b"), mask = all },
-                new DeactivateTags { hashedTags = H("b"), mask = all },
-                new ActivateTagsRandom { hashedTags = H("c"), percent = 1, mask = all },
-                new DeactivateTagsRandom { hashedTags = H("a"), percent = -1, mask = all },
-                new ActivateTagsAmongst { hashedTags = H("d", "e"), number = 1, mask = all },
-                new DeactivateTagsAmongst { hashedTags = H("c"), number = 3, mask = all }),
+                new ActivateTags { hashedTags = Hs("a", "b"), mask = all },
+                new DeactivateTags { hashedTags = Hs("b"), mask = all },
+                new ActivateTagsRandom { hashedTags = Hs("c"), percent = 1, mask = all },
+                new DeactivateTagsRandom { hashedTags = Hs("a"), percent = -1, mask = all },
+                new ActivateTagsAmongst { hashedTags = Hs("d", "e"), number = 1, mask = all },
+                new DeactivateTagsAmongst { hashedTags = Hs("c"), number = 3, mask = all }),
             Obj("a"), Obj("b"), Obj("c"), Obj("d !e"), Obj("e !d"), Obj("d e"));
 
         int[] next = story.Pick(0).Next();
@@ -51,7 +51,7 @@ public class EffectsTests : EngineTest
             new ActivateCounter { hash = H("e"), effectValue = 1 },
             new UpdateCounter { hash = H("e"), effectValue = 8, operatorToUse = '=' },
             new ActivateCounter { hash = H("gone"), effectValue = 1 },
-            new DeactivateCounters { hashedCounters = H("gone") }));
+            new DeactivateCounters { hashedCounters = Hs("gone") }));
 
         story.Pick(0);
 

@@ -32,7 +32,7 @@ internal static class StoryData
         return Animator.StringToHash(name);
     }
 
-    public static int[] H(params string[] names)
+    public static int[] Hs(params string[] names)
     {
         return names.Select(H).ToArray();
     }
@@ -84,7 +84,7 @@ internal static class StoryData
         using (MemoryStream stream = new MemoryStream())
         {
             new BinaryFormatter().Serialize(stream, new ObjectsContainer { objects = objects });
-            Host.Register("Fiction Engine/Stories/test_0", TextAsset(stream.ToArray()));
+            Host.Register("Fiction Engine/Stories/test_0", stream.ToArray());
         }
 
         return new Story("test", 0, maxPunchlines);

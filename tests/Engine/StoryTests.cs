@@ -18,7 +18,7 @@ public class StoryTests : EngineTest
         Story story = new Story("demo", 0, 4);
         List<string> walk = new List<string>();
 
-        for (IFictionObject[] next = story.MoveNext(); next.Length > 0; next = story.MoveNext())
+        for (IFictionObject[] next = story.MoveNext(); next.Length > 0 && walk.Count < 9; next = story.MoveNext())
         {
             walk.Add(next.Length + " " + next[0]);
             story.Select(next[0]);
@@ -33,9 +33,9 @@ public class StoryTests : EngineTest
     {
         Story story = Load(9,
             Obj("Start", 1, 2, 3, 4, 5).Effects(
-                new ActivateTags { hashedTags = H("x"), mask = new PlayersMask() },
-                new BanishTags { hashedTags = H("y"), mask = new PlayersMask() },
-                new ActivateTags { hashedTags = H("y"), mask = new PlayersMask() }),
+                new ActivateTags { hashedTags = Hs("x"), mask = new PlayersMask() },
+                new BanishTags { hashedTags = Hs("y"), mask = new PlayersMask() },
+                new ActivateTags { hashedTags = Hs("y"), mask = new PlayersMask() }),
             Obj("x"), Obj("!x"), Obj("y"), Obj("!y"), Obj("Start"));
 
         Assert.Equal(new[] { 1, 4, 5 }, story.Pick(0).Next());
@@ -58,7 +58,7 @@ public class StoryTests : EngineTest
         Punchline once = Obj("", 0);
         once.onlyOnce = true;
 
-        Punchline[] objs = { Obj("Start", 1, 2, 3, 4), once, Obj(""), Obj(""), Obj("") };
+        Punchline[] objs = { Obj("Start", 4, 1, 2, 3), once, Obj(""), Obj(""), Obj("") };
 
         for (int i = 1; i < 4; i++)
             objs[i].priority = 1;
@@ -76,7 +76,7 @@ public class StoryTests : EngineTest
         first.mask = new PlayersMask { value = 1 };
 
         Story story = Load(9,
-            Obj("Start", 1, 2, 3).Input().Effects(new ActivateTags { hashedTags = H("t"), mask = new PlayersMask { value = 2 } }),
+            Obj("Start", 1, 2, 3).Input().Effects(new ActivateTags { hashedTags = Hs("t"), mask = new PlayersMask { value = 2 } }),
             first, Obj("t", 3, 4).Input(), Obj("!t"), Obj("t"));
 
         Assert.Equal(new[] { 2 }, story.Pick(0).Next());
