@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 
 using UnityEngine;
@@ -61,13 +62,13 @@ namespace FictionEngine.ResourceWriter
 		}
 
 		/// <summary>
-		/// A counter condition, for example ("gold", '≥', 3).
+		/// Adds a counter condition, for example ("gold", '≥', 3).
 		/// </summary>
 		public static T Counter<T>(this T obj, string name, char symbol, int value) where T : FictionObject
 		{
 			Counter counter = new Counter { symbol = symbol, value = value }.Set("_hash", Hash(name));
 
-			return obj.Set("m_counters", new Counter[] { counter });
+			return obj.Set("m_counters", (obj.counters ?? new Counter[0]).Concat(new Counter[] { counter }).ToArray());
 		}
 
 		public static T Effects<T>(this T obj, params Effect[] effects) where T : FictionObject
