@@ -1,13 +1,10 @@
 using UnityEngine;
 using System.Collections;
-using FictionEngine.Utilities;
 using FictionEngine.Adjustable;
 using System.Xml;
 using System.Collections.Generic;
 using Helper.Animation;
 using Helper.Utilities;
-using Helper.Audio;
-using Helper.ObjectMask;
 using System;
 
 namespace FictionEngine.Template.Classic
@@ -25,7 +22,7 @@ namespace FictionEngine.Template.Classic
         public BackgroundItem character;
 
         // The fade AnimationBase
-        public AnimationBase fade;
+        public Helper.Animation.AnimationBase fade;
 
         public OnOffEvent hideEvent;
 

@@ -1,10 +1,7 @@
 using UnityEngine;
-using FictionEngine.Utilities;
 using FictionEngine.Adjustable;
 using Helper.Animation;
 using Helper.Utilities;
-using Helper.Audio;
-using Helper.ObjectMask;
 
 namespace FictionEngine.Template.Classic
 {

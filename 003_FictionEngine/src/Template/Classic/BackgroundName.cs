@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using FictionEngine.Utilities;
 
 namespace FictionEngine.Template.Classic
 {

@@ -1,11 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 using FictionEngine.Adjustable;
+using FictionEngine.Engine;
 using Helper.Animation;
 using Helper.Utilities;
-using Helper.Audio;
-using FictionEngine.Utilities;
-using Helper.ObjectMask;
 
 namespace FictionEngine.Template.Classic
 {

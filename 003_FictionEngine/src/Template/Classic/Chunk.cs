@@ -1,7 +1,6 @@
 using UnityEngine;
 using Helper.Utilities;
 using UnityEngine.UI;
-using Helper.ObjectMask;
 
 namespace FictionEngine.Template.Classic
 {

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using FictionEngine.Adjustable;
 using Helper.Animation;
 using Helper.Utilities;
-using Helper.Audio;
 
 namespace FictionEngine.Template.Classic
 {

@@ -65,7 +65,7 @@ namespace FictionEngine.Template.Classic
             
             if (File.Exists(m_filePath))
             {
-                DataManager.LoadBinaryData(m_filePath, ref m_data);
+                DataManager.LoadBinaryData(m_filePath, out m_data);
             }
             
             // The callback runs synchronously, even when no file exists and the data stays fresh.

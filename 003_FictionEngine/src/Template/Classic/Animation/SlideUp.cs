@@ -1,7 +1,5 @@
 using UnityEngine;
-using FictionEngine.Utilities;
 using UnityEngine.UI;
-using Helper.ObjectMask;
 
 namespace FictionEngine.Template.Classic.Animation
 {
