@@ -29,6 +29,7 @@ namespace FictionEngine.ResourceWriter
 
 			DataManager.SaveBinaryData(Path.Combine(engine, "Settings.bytes"), Settings());
 			WriteDemo(Path.Combine(engine, "Stories", "demo_0.bytes"));
+			GameResources.WriteStory(Path.GetDirectoryName(engine));
 		}
 
 
@@ -43,6 +44,7 @@ namespace FictionEngine.ResourceWriter
 			settings.fields["Coded Words Custom Color"] = true;
 			settings.fields["Coded Words Generator Type"] = typeof(AlienWordsGenerator);
 			settings.fields["Players"] = 2;
+			GameResources.AddSettings(settings);
 
 			return settings;
 		}

@@ -1,0 +1,114 @@
+using System.IO;
+using System.Linq;
+
+using Xunit;
+
+using UnityEngine;
+
+using FictionEngine.Engine;
+using FictionEngine.Game;
+using FictionEngine.Template.Classic;
+
+/// <summary>
+/// T1-T3: the game starts from the example's scene and the demo story plays offline; then the
+/// queue, the buttons and the save error.
+/// </summary>
+public class PlayTests : GameTest
+{
+    private static readonly string[] m_start = { "Mara: The storm is coming. Are you ready?", "Night falls over the harbour." };
+
+    [Fact]
+    public void StartConfiguresTheTemplateAndStartsTheStory()
+    {
+        Buttons buttons = Object.FindObjectOfType<Buttons>();
+
+        Assert.Equal(4, buttons.GetComponentsInChildren<FictionButton>(true).Length);
+        Assert.Equal("Backgrounds/Harbour", GameObject.Find("Background").GetComponent<BackgroundItem>().last);
+        Assert.Equal("Characters/Mara", GameObject.Find("Character").GetComponent<BackgroundItem>().last);
+        Assert.Equal(m_start, Flow());
+        Assert.Equal(new[] { "I'm ready.", "Not yet." }, Choices());
+    }
+
+    [Fact]
+    public void AChoiceAddsThePlayersMessageAndTheStoryGoesOnToItsDeadEnd()
+    {
+        Choose(2);
+        Choose(1);
+
+        Assert.Equal(m_start.Concat(new[] { "> Not yet.", "Mara: Then Jo decides who steers.", "Jo: I'll take the helm.", "Mara: Lights on or off?", "> On.", "Mara: Good. See you on the other side." }), Flow());
+        Assert.Empty(Choices());
+        Assert.Contains("Checkpoint", DemoScene.Feedbacks());
+    }
+
+    [Fact]
+    public void TheOtherPlayersTurnIsChosenByBotPriority()
+    {
+        Choose(1);
+
+        Assert.Contains("Jo: I'll take the helm.", Flow());
+        Assert.DoesNotContain("Jo: I'm staying ashore.", Flow());
+        Assert.Equal(new[] { "On.", "Off." }, Choices());
+    }
+
+    [Fact]
+    public void QueueHandsEventsOnInOrderAndHoldsWhilePausedOrWaitingForTheTap()
+    {
+        Queue queue = Object.FindObjectOfType<Queue>();
+        int message = Animator.StringToHash("AddSystemMessage");
+
+        queue.pause = true;
+        queue.Add(message, "a", "");
+        queue.Add(Animator.StringToHash("AfterChangeBackground"));
+        queue.Add(message, "b", "");
+        Host.Frames(5);
+        Assert.Equal(m_start, Flow());
+
+        queue.pause = false;
+        Host.Frames(5);
+        Assert.Equal("a", Flow().Last());
+        Assert.Contains("Input Required(Clone)", DemoScene.Feedbacks());
+        Assert.Empty(Choices());
+
+        DemoScene.Tap();
+        Host.Frames(30);
+        Assert.Equal("b", Flow().Last());
+        Assert.DoesNotContain("Input Required(Clone)", DemoScene.Feedbacks());
+        Assert.Equal(2, Choices().Count);
+    }
+
+    [Fact]
+    public void ButtonsShowAtMostTheirNumberAndHideOnClick()
+    {
+        Buttons buttons = Object.FindObjectOfType<Buttons>();
+
+        Assert.Equal(2, buttons.GetComponentsInChildren<FictionButton>().Length);
+
+        Choose(1);
+        Assert.False(buttons.visible);
+
+        buttons.SetButtons(Enumerable.Range(0, 5).Select(i => (IFictionObject)new CustomPunchline()).ToArray());
+        Assert.Equal(4, buttons.GetComponentsInChildren<FictionButton>().Length);
+    }
+}
+
+/// <summary>
+/// A save that fails (its folder is missing) cancels the choice and shows the popup.
+/// </summary>
+public class SaveErrorTests : GameTest
+{
+    public SaveErrorTests() : base(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "missing"))
+    {
+    }
+
+    [Fact]
+    public void ASaveErrorCancelsTheChoiceAndShowsThePopup()
+    {
+        Directory.Delete(Application.persistentDataPath);
+
+        Choose(1);
+
+        Assert.NotNull(DemoScene.PopupText());
+        Assert.DoesNotContain("> I'm ready.", Flow());
+        Assert.Equal(new[] { "I'm ready.", "Not yet." }, Choices());
+    }
+}
