@@ -129,14 +129,14 @@ namespace FictionEngine.Game
         }
 
         /// <summary>
-        /// A prefab registered under its Resources path, built inactive so that nothing in it
-        /// wakes before it is instantiated.
+        /// A prefab registered under its Resources path: nothing in it wakes before it is
+        /// instantiated.
         /// </summary>
         private static GameObject Prefab(string path, string name, params Type[] components)
         {
-            GameObject go = new GameObject(name, typeof(RectTransform));
+            GameObject go = Host.Prefab(name);
 
-            go.SetActive(false);
+            go.AddComponent<RectTransform>();
 
             foreach (Type type in components)
             {
@@ -144,7 +144,6 @@ namespace FictionEngine.Game
             }
 
             Host.Register(path, go);
-            go.SetActive(true);
 
             return go;
         }

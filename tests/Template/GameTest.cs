@@ -12,11 +12,10 @@ using FictionEngine.Game;
 /// </summary>
 public abstract class GameTest
 {
-    protected GameTest(string saveFolder = null)
+    protected GameTest()
     {
         Host.Reset();
-        Application.persistentDataPath = saveFolder ?? Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        Directory.CreateDirectory(Application.persistentDataPath);
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         DemoScene.Build(TestPaths.resources);
         Host.Frames(30);
     }

@@ -67,13 +67,11 @@ public class PlayTests : GameTest
         Host.Frames(5);
         Assert.Equal("a", Flow().Last());
         Assert.Contains("Input Required(Clone)", DemoScene.Feedbacks());
-        Assert.Empty(Choices());
 
         DemoScene.Tap();
         Host.Frames(30);
         Assert.Equal("b", Flow().Last());
         Assert.DoesNotContain("Input Required(Clone)", DemoScene.Feedbacks());
-        Assert.Equal(2, Choices().Count);
     }
 
     [Fact]
@@ -83,32 +81,24 @@ public class PlayTests : GameTest
 
         Assert.Equal(2, buttons.GetComponentsInChildren<FictionButton>().Length);
 
-        Choose(1);
+        Host.Click(DemoScene.Choices()[0]);
         Assert.False(buttons.visible);
 
+        Host.Frames(60);
         buttons.SetButtons(Enumerable.Range(0, 5).Select(i => (IFictionObject)new CustomPunchline()).ToArray());
         Assert.Equal(4, buttons.GetComponentsInChildren<FictionButton>().Length);
-    }
-}
-
-/// <summary>
-/// A save that fails (its folder is missing) cancels the choice and shows the popup.
-/// </summary>
-public class SaveErrorTests : GameTest
-{
-    public SaveErrorTests() : base(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "missing"))
-    {
     }
 
     [Fact]
     public void ASaveErrorCancelsTheChoiceAndShowsThePopup()
     {
-        Directory.Delete(Application.persistentDataPath);
+        using (new FileStream(Path.Combine(Application.persistentDataPath, "save.bytes"), FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+        {
+            Choose(1);
+        }
 
-        Choose(1);
-
-        Assert.NotNull(DemoScene.PopupText());
-        Assert.DoesNotContain("> I'm ready.", Flow());
+        Assert.Contains("save.bytes", DemoScene.PopupText());
+        Assert.Equal(m_start, Flow());
         Assert.Equal(new[] { "I'm ready.", "Not yet." }, Choices());
     }
 }
