@@ -39,7 +39,9 @@ namespace FictionEngine.Game
             BuildPopup();
             BuildTemplate();
 
-            GameObject canvas = new GameObject("Canvas", typeof(Canvas));
+            GameObject canvas = new GameObject("Canvas");
+
+            canvas.AddComponent<Canvas>();
             canvas.SetActive(false);
 
             GameObject background = Child(canvas.transform, "Background", typeof(Background), typeof(OnOffEvent));
@@ -86,7 +88,8 @@ namespace FictionEngine.Game
             content.anchorMin = new Vector2(0, 1);
             content.anchorMax = Vector2.one;
             content.pivot = new Vector2(0.5f, 1);
-            content.sizeDelta = Vector2.zero;
+            content.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, flow.GetComponent<RectTransform>().rect.width);
+            content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, 0);
             Host.SetField(flow.GetComponent<MobileFlow>(), "m_content", content);
 
             Stretch(Child(template.transform, "Buttons", typeof(MobileButtons)).GetComponent<RectTransform>());
@@ -153,8 +156,9 @@ namespace FictionEngine.Game
         /// </summary>
         private static GameObject Child(Transform parent, string name, params Type[] components)
         {
-            GameObject go = new GameObject(name, typeof(RectTransform));
+            GameObject go = new GameObject(name);
 
+            go.AddComponent<RectTransform>();
             go.transform.SetParent(parent, false);
 
             foreach (Type type in components)
@@ -165,11 +169,17 @@ namespace FictionEngine.Game
             return go;
         }
 
+        /// <summary>
+        /// Fills the parent.
+        /// </summary>
         private static void Stretch(RectTransform rect)
         {
+            Rect parent = ((RectTransform)rect.parent).rect;
+
             rect.anchorMin = Vector2.zero;
             rect.anchorMax = Vector2.one;
-            rect.sizeDelta = Vector2.zero;
+            rect.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, parent.width);
+            rect.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, parent.height);
         }
 
         #endregion

@@ -141,7 +141,7 @@ namespace FictionEngine.Template.Classic
             m_content.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, m_height);
 
             // The content's top rises until its bottom meets the flow's.
-            m_animation.Play(new Vector2(m_content.anchoredPosition.x, Mathf.Max(0, m_height - m_rectTransform.rect.height)));
+            m_animation.Play(new Vector2(m_content.anchoredPosition.x, System.Math.Max(0, m_height - m_rectTransform.rect.height)));
         }
 
         private void NewChunk()

@@ -22,7 +22,7 @@ namespace FictionEngine.Template.Classic
             public string name;
             /// <summary> On the right side, else on the left. </summary>
             public bool right;
-            public Color color = Color.white;
+            public Color color = new Color(1, 1, 1, 1);
             /// <summary> x: top, y: bottom, z: horizontal. </summary>
             public Vector3 margin;
             /// <summary> The space between the bubble's edges and the text. </summary>
