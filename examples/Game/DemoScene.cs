@@ -85,6 +85,7 @@ namespace FictionEngine.Game
             RectTransform content = Child(flow.transform, "Content").GetComponent<RectTransform>();
 
             Stretch(flow.GetComponent<RectTransform>());
+            flow.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 0);
             content.anchorMin = new Vector2(0, 1);
             content.anchorMax = Vector2.one;
             content.pivot = new Vector2(0.5f, 1);
@@ -93,7 +94,10 @@ namespace FictionEngine.Game
             Host.SetField(flow.GetComponent<MobileFlow>(), "m_content", content);
 
             Stretch(Child(template.transform, "Buttons", typeof(MobileButtons)).GetComponent<RectTransform>());
-            Stretch(Child(template.transform, "Feedbacks", typeof(FeedbacksContainer)).GetComponent<RectTransform>());
+            RectTransform feedbacks = Child(template.transform, "Feedbacks", typeof(FeedbacksContainer)).GetComponent<RectTransform>();
+
+            Stretch(feedbacks);
+            feedbacks.pivot = new Vector2(0.5f, 0);
 
             Host.SetField(Child(template.transform, "Messages Creator", typeof(MessagesCreator)).GetComponent<MessagesCreator>(), "m_skins", new MessagesCreator.Skin[]
             {

@@ -175,7 +175,8 @@ namespace FictionEngine.Template.Classic
         }
 
         /// <summary>
-        /// Stacks the feedbacks above the buttons and the flow above them, a margin apart.
+        /// Stacks the feedbacks above the buttons and the flow above them, a margin apart (both
+        /// have their pivot at the bottom).
         /// </summary>
         private void Layout()
         {
