@@ -10,7 +10,7 @@ using FictionEngine.Game;
 /// <summary>
 /// A fresh start of the game from the example's scene, with its save in a new folder.
 /// </summary>
-public abstract class GameTest
+public abstract class GameTest : System.IDisposable
 {
     protected GameTest()
     {
@@ -18,6 +18,11 @@ public abstract class GameTest
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         DemoScene.Build(TestPaths.resources);
         Host.Frames(30);
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(Application.persistentDataPath, true);
     }
 
     /// <summary>The flow's messages in order.</summary>
