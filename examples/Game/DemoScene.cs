@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Helper.Animation;
+using Helper.UI;
 using Helper.Utilities;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using FictionEngine.Template.Classic;
 
@@ -38,7 +40,15 @@ namespace FictionEngine.Game
             Child(Prefab("Prefabs/Kinematic", "Kinematic").transform, "Shot", typeof(Image));
             BuildPopup();
             BuildTemplate();
+            Host.RegisterScene("Game", () => BuildScene(message, picture));
+            SceneManager.LoadScene("Game");
+        }
 
+        /// <summary>
+        /// The scene's objects, built again when the scene reloads.
+        /// </summary>
+        private static void BuildScene(GameObject message, GameObject picture)
+        {
             GameObject canvas = new GameObject("Canvas");
 
             canvas.AddComponent<Canvas>();
@@ -57,10 +67,19 @@ namespace FictionEngine.Game
             Host.SetField(hide, "onOff", new UnityEvent());
 
             Child(canvas.transform, "Player Input", typeof(PlayerInputFeedback));
-            Child(canvas.transform, "Recovery", typeof(RecoveryScreen));
-            Child(Child(canvas.transform, "Checkpoint", typeof(CheckpointButton), typeof(Button)).transform, "Text", typeof(Text)).GetComponent<Text>().text = "Back to the checkpoint";
-            Host.SetField(Child(canvas.transform, "Ending", typeof(Ending)).GetComponent<Ending>(), "onEnding", new UnityEvent());
-            Child(canvas.transform, "Game", typeof(GameSystem), typeof(GameLoader), typeof(Queue));
+            GameObject checkpoint = Child(canvas.transform, "Checkpoint", typeof(CheckpointButton), typeof(Button), typeof(ReloadCurrentSceneAction));
+            Child(checkpoint.transform, "Text", typeof(Text)).GetComponent<Text>().text = "Back to the checkpoint";
+            GameObject end = Child(canvas.transform, "The End", typeof(Text));
+            UnityEvent onEnding = new UnityEvent();
+
+            end.SetActive(false);
+            onEnding.AddListener(() => end.SetActive(true));
+            Host.SetField(Child(canvas.transform, "Ending", typeof(Ending)).GetComponent<Ending>(), "onEnding", onEnding);
+            GameLoader loader = Child(canvas.transform, "Game", typeof(GameSystem), typeof(GameLoader), typeof(Queue)).GetComponent<GameLoader>();
+            checkpoint.GetComponent<Button>().onClick.AddListener(loader.LoadLastCheckpoint);
+            checkpoint.GetComponent<Button>().onClick.AddListener(checkpoint.GetComponent<ReloadCurrentSceneAction>().Execute);
+            // After the loader, whose Start collects it before its own Start hides it.
+            Child(canvas.transform, "Recovery", typeof(RecoveryScreen), typeof(CanvasFade));
             Host.SetField(Child(canvas.transform, "Recipients", typeof(Recipients)).GetComponent<Recipients>(), "m_recipients", new Recipients.Recipient[0]);
             Host.SetField(Child(canvas.transform, "Pooler", typeof(ObjectsPooler)).GetComponent<ObjectsPooler>(), "m_pools", new ObjectsPooler.Pool[]
             {
@@ -216,12 +235,14 @@ namespace FictionEngine.Game
         }
 
         /// <summary>
-        /// The choices offered: the active buttons while the buttons show.
+        /// The choices offered: the active buttons while the buttons show, and the checkpoint
+        /// button while it shows.
         /// </summary>
         public static List<Button> Choices()
         {
             List<Button> choices = new List<Button>();
             Buttons buttons = UnityEngine.Object.FindObjectOfType<Buttons>();
+            GameObject checkpoint = GameObject.Find("Checkpoint");
 
             if (buttons != null && buttons.visible)
             {
@@ -229,6 +250,11 @@ namespace FictionEngine.Game
                 {
                     choices.Add(button.button);
                 }
+            }
+
+            if (checkpoint != null)
+            {
+                choices.Add(checkpoint.GetComponent<Button>());
             }
 
             return choices;
@@ -256,9 +282,12 @@ namespace FictionEngine.Game
                 shown.Add(feedback.name);
             }
 
-            if (GameObject.Find("Checkpoint") != null)
+            foreach (string screen in new[] { "Recovery", "The End" })
             {
-                shown.Add("Checkpoint");
+                if (GameObject.Find(screen) != null)
+                {
+                    shown.Add(screen);
+                }
             }
 
             return shown;

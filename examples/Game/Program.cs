@@ -28,12 +28,22 @@ namespace FictionEngine.Game
             Dictionary<int, int> printed = new Dictionary<int, int>();
             List<string> feedbacks = new List<string>();
             string line = string.Empty;
+            GameObject content = null;
 
             while (line != null)
             {
                 for (int frame = 0; frame < 90; frame++)
                 {
                     Host.Frame();
+
+                    // A reload (the checkpoint button) builds the flow again.
+                    if (GameObject.Find("Content") != content)
+                    {
+                        content = GameObject.Find("Content");
+                        printed.Clear();
+                        continue;
+                    }
+
                     Print(printed, feedbacks);
                 }
 

@@ -47,7 +47,8 @@ namespace FictionEngine.ResourceWriter
 		#region Story
 		/// <summary>
 		/// Mara speaks, the player (player 1) chooses, Jo (player 2, a bot) chooses by priority,
-		/// the player chooses again, and a dead end is reached.
+		/// the player chooses again: "On." is a dead end that offers the checkpoint made before Jo's
+		/// turn, "Off." launches the ending.
 		/// </summary>
 		public static void WriteStory(string resources)
 		{
@@ -56,12 +57,12 @@ namespace FictionEngine.ResourceWriter
 				Line("Mara: The storm is coming. Are you ready?", "Mara").Children(2, 3).Effects(new AddNeutralMessage { skin = "Narrator", mask = new PlayersMask() }.Set("m_text", "Night falls over the harbour.")),
 				Choice("I'm ready.", "Player", 0, 128).Children(4),
 				Choice("Not yet.", "Player", 0, 128).Children(4),
-				Line("Mara: Then Jo decides who steers.", "Mara").Children(5, 6),
+				Line("Mara: Then Jo decides who steers.", "Mara").Children(5, 6).Effects(new CreateCheckpoint { name = "Helm" }, new SetActiveCheckpoint { name = "Helm" }),
 				Choice("Jo: I'll take the helm.", "Jo", 1, 200).Children(7),
 				Choice("Jo: I'm staying ashore.", "Jo", 1, 10).Children(7),
 				Line("Mara: Lights on or off?", "Mara").Children(8, 9),
 				Choice("On.", "Player", 0, 128).Children(10),
-				Choice("Off.", "Player", 0, 128).Children(10),
+				Choice("Off.", "Player", 0, 128).Children(10).Effects(new LaunchEnding()),
 				Line("Mara: Good. See you on the other side.", "Mara"));
 
 			WriteBlankImage(Path.Combine(resources, "Backgrounds", "Harbour.png"));

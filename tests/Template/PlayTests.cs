@@ -36,8 +36,7 @@ public class PlayTests : GameTest
         Choose(1);
 
         Assert.Equal(m_start.Concat(new[] { "> Not yet.", "Mara: Then Jo decides who steers.", "Jo: I'll take the helm.", "Mara: Lights on or off?", "> On.", "Mara: Good. See you on the other side." }), Flow());
-        Assert.Empty(Choices());
-        Assert.Contains("Checkpoint", DemoScene.Feedbacks());
+        Assert.Equal(new[] { "Back to the checkpoint" }, Choices());
     }
 
     [Fact]

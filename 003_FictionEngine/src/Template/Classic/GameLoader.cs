@@ -88,6 +88,12 @@ namespace FictionEngine.Template.Classic
             // Start before loading begins.
             yield return null;
 
+            // A new game is asked for: the save is dropped before loading.
+            if (m_removeSaveAtStart)
+            {
+                m_dataManager.Reset();
+            }
+
             //Load
             m_dataManager.Load(LoadingCallback);
 
@@ -191,9 +197,9 @@ namespace FictionEngine.Template.Classic
         {
             base.OnCancelSelect(obj);
 
-            // Undoes the last save only when it really happened: a live player choice on this
-            // player's turn that was not cancelled here.
-            if (!m_game.loading && obj.isPlayerInput && m_game.IsThisPlayerTurn() && !cancel)
+            // Undoes the step saved for a live player choice on this player's turn, also when its
+            // own write failed, since the step was added before writing.
+            if (!m_game.loading && obj.isPlayerInput && m_game.IsThisPlayerTurn())
             {
                 m_dataManager.RemoveLast();
             }

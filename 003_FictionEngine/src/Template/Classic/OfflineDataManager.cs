@@ -79,8 +79,8 @@ namespace FictionEngine.Template.Classic
         /// <param name="callback">Method call once we have the final data.</param>
         public void Save(int index, Action<string> callback)
         {
-            // The choice is added in memory before writing, so it stays in the path even if the
-            // write fails.
+            // The choice is added in memory before writing; when the write fails, the cancelled
+            // choice removes it again (RemoveLast).
             data.path.Add(index);
 
             // Copies the names "Name1" to "Name32" once each. Names already saved are never

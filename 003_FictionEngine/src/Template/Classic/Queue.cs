@@ -74,6 +74,14 @@ namespace FictionEngine.Template.Classic
                 return;
             }
 
+            // A replayed background or character goes at once to its item, which applies the last
+            // one when the recovery ends.
+            if (m_recovery && (eventHash == m_changeBackgroundHash || eventHash == m_changeCharacterHash))
+            {
+                Handle(eventHash, args);
+                return;
+            }
+
             m_items.Add(new KeyValuePair<int, object[]>(eventHash, args));
         }
 

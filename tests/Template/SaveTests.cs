@@ -1,0 +1,151 @@
+using System.IO;
+using System.Linq;
+
+using Xunit;
+
+using UnityEngine;
+
+using Helper.Utilities;
+
+using FictionEngine.Adjustable;
+using FictionEngine.Engine;
+using FictionEngine.Game;
+using FictionEngine.Template.Classic;
+
+/// <summary>
+/// T4-T6: save and resume, checkpoints and the ending from the example's scene; then a cancelled
+/// choice, the dead end's reset, checkpoints during recovery and removeSaveAtStart.
+/// </summary>
+public class SaveTests : GameTest
+{
+    private static readonly string[] m_checkpoint = { "Mara: The storm is coming. Are you ready?", "Night falls over the harbour.", "> I'm ready.", "Mara: Then Jo decides who steers.", "Jo: I'll take the helm.", "Mara: Lights on or off?" };
+
+    private static string PathOf(string name)
+    {
+        return Path.Combine(Application.persistentDataPath, name + ".bytes");
+    }
+
+    /// <summary>The path in the save file.</summary>
+    private static int[] SavedPath()
+    {
+        GameData data;
+
+        DataManager.LoadBinaryData(PathOf("save"), out data);
+
+        return data.path.ToArray();
+    }
+
+    /// <summary>Quits and starts the game again on the same save folder, then runs a few frames.</summary>
+    private static void Restart(bool removeSaveAtStart = false)
+    {
+        string save = Application.persistentDataPath;
+
+        Host.Reset();
+        Application.persistentDataPath = save;
+        ((GameLoaderData)EngineSettings.instance.fields["Loader Data"]).removeSaveAtStart = removeSaveAtStart;
+        DemoScene.Build(TestPaths.resources);
+        Host.Frames(3);
+    }
+
+    [Fact]
+    public void EachChoiceIsSavedAndARestartReplaysItBehindTheRecoveryScreen()
+    {
+        PlayerSettings.instance.Add("Name1", "Ann");
+        Choose(1);
+        Assert.Equal(new[] { 2, 5 }, SavedPath());
+
+        Restart();
+        Assert.Contains("Recovery", DemoScene.Feedbacks());
+
+        Host.Frames(90);
+        Assert.DoesNotContain("Recovery", DemoScene.Feedbacks());
+        Assert.Equal(m_checkpoint, Flow());
+        Assert.Equal(new[] { "On.", "Off." }, Choices());
+        Assert.Equal("Ann", PlayerSettings.instance.Get("Name1"));
+    }
+
+    [Fact]
+    public void TheCheckpointButtonAtADeadEndBringsTheGameBackToTheCheckpoint()
+    {
+        Choose(1);
+        Choose(1);
+        Assert.Equal(new[] { "Back to the checkpoint" }, Choices());
+
+        Choose(1);
+        Host.Frames(60);
+        Assert.Equal(m_checkpoint, Flow());
+        Assert.Equal(new[] { "On.", "Off." }, Choices());
+    }
+
+    [Fact]
+    public void TheEndingIsShownAtItsDeadEnd()
+    {
+        Choose(1);
+        Choose(2);
+
+        Assert.Contains("The End", DemoScene.Feedbacks());
+        Assert.Empty(Choices());
+    }
+
+    [Fact]
+    public void BackgroundsAskedDuringTheRecoveryAreAppliedAfterIt()
+    {
+        Queue queue = Object.FindObjectOfType<Queue>();
+        BackgroundItem character = GameObject.Find("Character").GetComponent<BackgroundItem>();
+
+        queue.OnStartRecovery();
+        character.OnStartRecovery();
+        queue.Add(Animator.StringToHash("ChangeCharacter"), "Backgrounds/Harbour");
+        Assert.Equal("Characters/Mara", character.last);
+
+        character.OnEndRecovery();
+        Assert.Equal("Backgrounds/Harbour", character.last);
+    }
+
+    [Fact]
+    public void ACancelledChoiceRemovesItsSavedStep()
+    {
+        using (new FileStream(PathOf("save"), FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+        {
+            Choose(1);
+        }
+
+        Host.Click(GameObject.Find("ok").GetComponent<UnityEngine.UI.Button>());
+        Host.Frames(30);
+        Choose(1);
+        Assert.Equal(new[] { 2, 5 }, SavedPath());
+    }
+
+    [Fact]
+    public void ADeadEndResetsThePath()
+    {
+        Choose(1);
+        Choose(1);
+        Assert.False(File.Exists(PathOf("save")));
+
+        Restart();
+        Host.Frames(30);
+        Assert.Equal(new[] { "I'm ready.", "Not yet." }, Choices());
+    }
+
+    [Fact]
+    public void NoCheckpointIsWrittenDuringTheRecovery()
+    {
+        Choose(1);
+        File.Delete(PathOf("Helm"));
+
+        Restart();
+        Assert.False(File.Exists(PathOf("Helm")));
+    }
+
+    [Fact]
+    public void RemoveSaveAtStartBeginsANewGame()
+    {
+        Choose(1);
+
+        Restart(true);
+        Host.Frames(30);
+        Assert.Equal(new[] { "I'm ready.", "Not yet." }, Choices());
+        Assert.False(File.Exists(PathOf("save")));
+    }
+}
