@@ -36,6 +36,7 @@ namespace FictionEngine.Game
 
             Child(Prefab("Prefabs/Input Required", "Input Required", typeof(GraphicFeedback)).transform, "Text", typeof(Text)).GetComponent<Text>().text = "Tap to continue";
             Child(Prefab("Prefabs/Kinematic", "Kinematic").transform, "Shot", typeof(Image));
+            Child(Prefab("Prefabs/Background Name", "Background Name", typeof(BackgroundName)).transform, "Text", typeof(Text));
             BuildPopup();
             BuildTemplate();
 
@@ -51,6 +52,8 @@ namespace FictionEngine.Game
 
             Host.SetField(background.GetComponent<Background>(), "character", character.GetComponent<BackgroundItem>());
             Host.SetField(background.GetComponent<Background>(), "fade", fade.GetComponent<CanvasFade>());
+            Host.SetField(fade.GetComponent<CanvasFade>(), "m_target", 1f);
+            fade.GetComponent<CanvasGroup>().alpha = 0;
             Host.SetField(background.GetComponent<Background>(), "hideEvent", hide);
             Host.SetField(hide, "onExecute", new OnOffEvent.BoolEvent());
             Host.SetField(hide, "onOn", new UnityEvent());
@@ -262,6 +265,42 @@ namespace FictionEngine.Game
             }
 
             return shown;
+        }
+
+        /// <summary>
+        /// What the screen shows and plays beside the flow: background (and its name while it
+        /// shows), character, the musics playing, the sound and the kinematic's shot.
+        /// </summary>
+        public static List<string> Media()
+        {
+            List<string> media = new List<string>();
+            BackgroundName name = UnityEngine.Object.FindObjectOfType<BackgroundName>();
+            MusicManager music = UnityEngine.Object.FindObjectOfType<MusicManager>();
+            Image shot = UnityEngine.Object.FindObjectOfType<KinematicsLoader>().GetComponentInChildren<Image>();
+
+            media.Add("background " + GameObject.Find("Background").GetComponent<BackgroundItem>().currentName);
+
+            if (name != null)
+            {
+                media.Add("name " + name.GetComponentInChildren<Text>().text);
+            }
+
+            media.Add("character " + GameObject.Find("Character").GetComponent<BackgroundItem>().currentName);
+
+            foreach (AudioSource source in music.GetComponentsInChildren<AudioSource>())
+            {
+                if (source.isPlaying)
+                {
+                    media.Add((source.gameObject == music.gameObject ? "sound " : "music ") + source.clip.name);
+                }
+            }
+
+            if (shot != null)
+            {
+                media.Add("kinematic " + shot.sprite.name);
+            }
+
+            return media;
         }
 
         /// <summary>

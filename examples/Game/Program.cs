@@ -27,6 +27,7 @@ namespace FictionEngine.Game
 
             Dictionary<int, int> printed = new Dictionary<int, int>();
             List<string> feedbacks = new List<string>();
+            List<string> media = new List<string>();
             string line = string.Empty;
 
             while (line != null)
@@ -34,7 +35,7 @@ namespace FictionEngine.Game
                 for (int frame = 0; frame < 90; frame++)
                 {
                     Host.Frame();
-                    Print(printed, feedbacks);
+                    Print(printed, feedbacks, media);
                 }
 
                 List<Button> choices = DemoScene.Choices();
@@ -70,9 +71,10 @@ namespace FictionEngine.Game
         }
 
         /// <summary>
-        /// Prints the flow's new messages and the feedbacks that just showed.
+        /// Prints the flow's new messages, the feedbacks that just showed and the media that just
+        /// changed or started.
         /// </summary>
-        private static void Print(Dictionary<int, int> printed, List<string> feedbacks)
+        private static void Print(Dictionary<int, int> printed, List<string> feedbacks, List<string> media)
         {
             List<List<string>> chunks = DemoScene.Messages();
 
@@ -102,6 +104,19 @@ namespace FictionEngine.Game
 
             feedbacks.Clear();
             feedbacks.AddRange(shown);
+
+            List<string> playing = DemoScene.Media();
+
+            foreach (string item in playing)
+            {
+                if (!media.Contains(item))
+                {
+                    Console.WriteLine("[" + item + "]");
+                }
+            }
+
+            media.Clear();
+            media.AddRange(playing);
         }
     }
 }

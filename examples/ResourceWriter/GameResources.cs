@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 
 using UnityEngine;
 
@@ -13,7 +14,7 @@ namespace FictionEngine.ResourceWriter
 {
 	/// <summary>
 	/// The game template's resources: the data objects ConfigurationFactory reads from the engine
-	/// settings, the demo story and its blank placeholder images.
+	/// settings, the demo story and its blank placeholder images and silent sounds.
 	/// </summary>
 	public static class GameResources
 	{
@@ -47,25 +48,39 @@ namespace FictionEngine.ResourceWriter
 		#region Story
 		/// <summary>
 		/// Mara speaks, the player (player 1) chooses, Jo (player 2, a bot) chooses by priority,
-		/// the player chooses again, and a dead end is reached.
+		/// the player chooses again, and a dead end is reached. The music starts with the first
+		/// line, thunder sounds with the question of the lights, and "Off." changes background,
+		/// character and music, plays a kinematic and shows a picture.
 		/// </summary>
 		public static void WriteStory(string resources)
 		{
 			StoryBuilder.Write(Path.Combine(resources, "Fiction Engine", "Stories", story + "_0.bytes"),
 				new Node().Tags("Start").Children(1),
-				Line("Mara: The storm is coming. Are you ready?", "Mara").Children(2, 3).Effects(new AddNeutralMessage { skin = "Narrator", mask = new PlayersMask() }.Set("m_text", "Night falls over the harbour.")),
+				Line("Mara: The storm is coming. Are you ready?", "Mara").Children(2, 3).Effects(new AddNeutralMessage { skin = "Narrator", mask = new PlayersMask() }.Set("m_text", "Night falls over the harbour."), new ChangeMusic { music = "Harbour" }),
 				Choice("I'm ready.", "Player", 0, 128).Children(4),
 				Choice("Not yet.", "Player", 0, 128).Children(4),
 				Line("Mara: Then Jo decides who steers.", "Mara").Children(5, 6),
 				Choice("Jo: I'll take the helm.", "Jo", 1, 200).Children(7),
 				Choice("Jo: I'm staying ashore.", "Jo", 1, 10).Children(7),
-				Line("Mara: Lights on or off?", "Mara").Children(8, 9),
+				Line("Mara: Lights on or off?", "Mara").Children(8, 9).Effects(new PlaySound { sound = "Sounds/Thunder" }),
 				Choice("On.", "Player", 0, 128).Children(10),
-				Choice("Off.", "Player", 0, 128).Children(10),
+				Choice("Off.", "Player", 0, 128).Children(10).Effects(
+					new ChangeBackground { background = "Night" },
+					new ChangeCharacter { character = "Jo" },
+					new ChangeMusic { music = "Storm" },
+					new PlayKinematic { kinematic = "Storm" },
+					new AddPicture { picture = "Lighthouse", skin = "Mara" }),
 				Line("Mara: Good. See you on the other side.", "Mara"));
 
 			WriteBlankImage(Path.Combine(resources, "Backgrounds", "Harbour.png"));
 			WriteBlankImage(Path.Combine(resources, "Characters", "Mara.png"));
+			WriteBlankImage(Path.Combine(resources, "Backgrounds", "Night.png"));
+			WriteBlankImage(Path.Combine(resources, "Characters", "Jo.png"));
+			WriteBlankImage(Path.Combine(resources, "Pictures", "Lighthouse.png"));
+			WriteBlankImage(Path.Combine(resources, "Kinematics", "Storm.png"));
+			WriteSilence(Path.Combine(resources, "Musics", "Harbour.wav"), 4000);
+			WriteSilence(Path.Combine(resources, "Musics", "Storm.wav"), 4000);
+			WriteSilence(Path.Combine(resources, "Sounds", "Thunder.wav"), 1600);
 		}
 
 		/// <summary>
@@ -91,6 +106,30 @@ namespace FictionEngine.ResourceWriter
 		{
 			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			File.WriteAllBytes(path, System.Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC"));
+		}
+
+		/// <summary>
+		/// A silent WAV placeholder: 8 kHz, 8-bit mono, the given number of samples.
+		/// </summary>
+		private static void WriteSilence(string path, int samples)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(path));
+			using (BinaryWriter writer = new BinaryWriter(File.Create(path)))
+			{
+				writer.Write(System.Text.Encoding.ASCII.GetBytes("RIFF"));
+				writer.Write(36 + samples);
+				writer.Write(System.Text.Encoding.ASCII.GetBytes("WAVEfmt "));
+				writer.Write(16);
+				writer.Write((short)1);
+				writer.Write((short)1);
+				writer.Write(8000);
+				writer.Write(8000);
+				writer.Write((short)1);
+				writer.Write((short)8);
+				writer.Write(System.Text.Encoding.ASCII.GetBytes("data"));
+				writer.Write(samples);
+				writer.Write(Enumerable.Repeat((byte)128, samples).ToArray());
+			}
 		}
 		#endregion
 	}
