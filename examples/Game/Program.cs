@@ -27,6 +27,7 @@ namespace FictionEngine.Game
 
             Dictionary<int, int> printed = new Dictionary<int, int>();
             List<string> feedbacks = new List<string>();
+            List<string> media = new List<string>();
             string line = string.Empty;
             GameObject content = null;
 
@@ -41,10 +42,11 @@ namespace FictionEngine.Game
                     {
                         content = GameObject.Find("Content");
                         printed.Clear();
+                        media.Clear();
                         continue;
                     }
 
-                    Print(printed, feedbacks);
+                    Print(printed, feedbacks, media);
                 }
 
                 List<Button> choices = DemoScene.Choices();
@@ -80,9 +82,10 @@ namespace FictionEngine.Game
         }
 
         /// <summary>
-        /// Prints the flow's new messages and the feedbacks that just showed.
+        /// Prints the flow's new messages, the feedbacks that just showed and the media that just
+        /// changed or started.
         /// </summary>
-        private static void Print(Dictionary<int, int> printed, List<string> feedbacks)
+        private static void Print(Dictionary<int, int> printed, List<string> feedbacks, List<string> media)
         {
             List<List<string>> chunks = DemoScene.Messages();
 
@@ -112,6 +115,19 @@ namespace FictionEngine.Game
 
             feedbacks.Clear();
             feedbacks.AddRange(shown);
+
+            List<string> playing = DemoScene.Media();
+
+            foreach (string item in playing)
+            {
+                if (!media.Contains(item))
+                {
+                    Console.WriteLine("[" + item + "]");
+                }
+            }
+
+            media.Clear();
+            media.AddRange(playing);
         }
     }
 }

@@ -82,6 +82,9 @@ public class SaveTests : GameTest
     {
         Choose(1);
         Choose(2);
+        Host.Frames(30);
+        DemoScene.Tap();
+        Host.Frames(240);
 
         Assert.Contains("The End", DemoScene.Feedbacks());
         Assert.Empty(Choices());
