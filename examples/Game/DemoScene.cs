@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Helper.Animation;
+using Helper.UI;
 using Helper.Utilities;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using FictionEngine.Template.Classic;
 
@@ -36,9 +38,18 @@ namespace FictionEngine.Game
 
             Child(Prefab("Prefabs/Input Required", "Input Required", typeof(GraphicFeedback)).transform, "Text", typeof(Text)).GetComponent<Text>().text = "Tap to continue";
             Child(Prefab("Prefabs/Kinematic", "Kinematic").transform, "Shot", typeof(Image));
+            Child(Prefab("Prefabs/Background Name", "Background Name", typeof(BackgroundName)).transform, "Text", typeof(Text));
             BuildPopup();
             BuildTemplate();
+            Host.RegisterScene("Game", () => BuildScene(message, picture));
+            SceneManager.LoadScene("Game");
+        }
 
+        /// <summary>
+        /// The scene's objects, built again when the scene reloads.
+        /// </summary>
+        private static void BuildScene(GameObject message, GameObject picture)
+        {
             GameObject canvas = new GameObject("Canvas");
 
             canvas.AddComponent<Canvas>();
@@ -51,16 +62,27 @@ namespace FictionEngine.Game
 
             Host.SetField(background.GetComponent<Background>(), "character", character.GetComponent<BackgroundItem>());
             Host.SetField(background.GetComponent<Background>(), "fade", fade.GetComponent<CanvasFade>());
+            Host.SetField(fade.GetComponent<CanvasFade>(), "m_target", 1f);
+            fade.GetComponent<CanvasGroup>().alpha = 0;
             Host.SetField(background.GetComponent<Background>(), "hideEvent", hide);
             Host.SetField(hide, "onExecute", new OnOffEvent.BoolEvent());
             Host.SetField(hide, "onOn", new UnityEvent());
             Host.SetField(hide, "onOff", new UnityEvent());
 
             Child(canvas.transform, "Player Input", typeof(PlayerInputFeedback));
-            Child(canvas.transform, "Recovery", typeof(RecoveryScreen));
-            Child(Child(canvas.transform, "Checkpoint", typeof(CheckpointButton), typeof(Button)).transform, "Text", typeof(Text)).GetComponent<Text>().text = "Back to the checkpoint";
-            Host.SetField(Child(canvas.transform, "Ending", typeof(Ending)).GetComponent<Ending>(), "onEnding", new UnityEvent());
-            Child(canvas.transform, "Game", typeof(GameSystem), typeof(GameLoader), typeof(Queue));
+            GameObject checkpoint = Child(canvas.transform, "Checkpoint", typeof(CheckpointButton), typeof(Button), typeof(ReloadCurrentSceneAction));
+            Child(checkpoint.transform, "Text", typeof(Text)).GetComponent<Text>().text = "Back to the checkpoint";
+            GameObject end = Child(canvas.transform, "The End", typeof(Text));
+            UnityEvent onEnding = new UnityEvent();
+
+            end.SetActive(false);
+            onEnding.AddListener(() => end.SetActive(true));
+            Host.SetField(Child(canvas.transform, "Ending", typeof(Ending)).GetComponent<Ending>(), "onEnding", onEnding);
+            GameLoader loader = Child(canvas.transform, "Game", typeof(GameSystem), typeof(GameLoader), typeof(Queue)).GetComponent<GameLoader>();
+            checkpoint.GetComponent<Button>().onClick.AddListener(loader.LoadLastCheckpoint);
+            checkpoint.GetComponent<Button>().onClick.AddListener(checkpoint.GetComponent<ReloadCurrentSceneAction>().Execute);
+            // After the loader, whose Start collects it before its own Start hides it.
+            Child(canvas.transform, "Recovery", typeof(RecoveryScreen), typeof(CanvasFade));
             Host.SetField(Child(canvas.transform, "Recipients", typeof(Recipients)).GetComponent<Recipients>(), "m_recipients", new Recipients.Recipient[0]);
             Host.SetField(Child(canvas.transform, "Pooler", typeof(ObjectsPooler)).GetComponent<ObjectsPooler>(), "m_pools", new ObjectsPooler.Pool[]
             {
@@ -220,12 +242,14 @@ namespace FictionEngine.Game
         }
 
         /// <summary>
-        /// The choices offered: the active buttons while the buttons show.
+        /// The choices offered: the active buttons while the buttons show, and the checkpoint
+        /// button while it shows.
         /// </summary>
         public static List<Button> Choices()
         {
             List<Button> choices = new List<Button>();
             Buttons buttons = UnityEngine.Object.FindObjectOfType<Buttons>();
+            GameObject checkpoint = GameObject.Find("Checkpoint");
 
             if (buttons != null && buttons.visible)
             {
@@ -233,6 +257,11 @@ namespace FictionEngine.Game
                 {
                     choices.Add(button.button);
                 }
+            }
+
+            if (checkpoint != null)
+            {
+                choices.Add(checkpoint.GetComponent<Button>());
             }
 
             return choices;
@@ -260,12 +289,51 @@ namespace FictionEngine.Game
                 shown.Add(feedback.name);
             }
 
-            if (GameObject.Find("Checkpoint") != null)
+            foreach (string screen in new[] { "Recovery", "The End" })
             {
-                shown.Add("Checkpoint");
+                if (GameObject.Find(screen) != null)
+                {
+                    shown.Add(screen);
+                }
             }
 
             return shown;
+        }
+
+        /// <summary>
+        /// What the screen shows and plays beside the flow: background (and its name while it
+        /// shows), character, the musics playing, the sound and the kinematic's shot.
+        /// </summary>
+        public static List<string> Media()
+        {
+            List<string> media = new List<string>();
+            BackgroundName name = UnityEngine.Object.FindObjectOfType<BackgroundName>();
+            MusicManager music = UnityEngine.Object.FindObjectOfType<MusicManager>();
+            Image shot = UnityEngine.Object.FindObjectOfType<KinematicsLoader>().GetComponentInChildren<Image>();
+
+            media.Add("background " + GameObject.Find("Background").GetComponent<BackgroundItem>().currentName);
+
+            if (name != null)
+            {
+                media.Add("name " + name.GetComponentInChildren<Text>().text);
+            }
+
+            media.Add("character " + GameObject.Find("Character").GetComponent<BackgroundItem>().currentName);
+
+            foreach (AudioSource source in music.GetComponentsInChildren<AudioSource>())
+            {
+                if (source.isPlaying)
+                {
+                    media.Add((source.gameObject == music.gameObject ? "sound " : "music ") + source.clip.name);
+                }
+            }
+
+            if (shot != null)
+            {
+                media.Add("kinematic " + shot.sprite.name);
+            }
+
+            return media;
         }
 
         /// <summary>
