@@ -99,6 +99,13 @@ namespace FictionEngine.Game
             Stretch(feedbacks);
             feedbacks.pivot = new Vector2(0.5f, 0);
 
+            // The online scene's feedbacks: the other player's turn and the wait for the room.
+            if (Equals(PlayerSettings.instance.Get("Online"), true))
+            {
+                Child(feedbacks, "Other Player Turn", typeof(OtherPlayerTurnFeedback), typeof(GraphicFeedback));
+                Child(feedbacks, "Waiting Validation", typeof(WaitingValidationFeedback), typeof(GraphicFeedback));
+            }
+
             Host.SetField(Child(template.transform, "Messages Creator", typeof(MessagesCreator)).GetComponent<MessagesCreator>(), "m_skins", new MessagesCreator.Skin[]
             {
                 Skin("Narrator", false, new Color(0.8f, 0.8f, 0.8f, 1)),

@@ -3,17 +3,38 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
+using FictionEngine.Template.Classic;
 
 namespace FictionEngine.Game
 {
     /// <summary>
     /// The game's start: builds the scene, runs frames and prints what the screen shows; a number
-    /// clicks that choice, an empty line taps the screen, the end of input quits.
+    /// clicks that choice, an empty line taps the screen, the end of input quits. Arguments: [save
+    /// folder] and the online menu's options: --online --room ROOM --name NAME [--server URL].
     /// </summary>
     public static class Program
     {
-        public static void Main(string[] args)
+        public static void Main(string[] options)
         {
+            List<string> args = new List<string>();
+
+            for (int i = 0; i < options.Length; i++)
+            {
+                if (options[i] == "--online")
+                {
+                    PlayerSettings.instance.Add("Online", true);
+                }
+                else if (options[i].StartsWith("--") && i + 1 < options.Length)
+                {
+                    // --room, --name and --server set "Room", "Name" and "Server".
+                    PlayerSettings.instance.Add(char.ToUpper(options[i][2]) + options[i].Substring(3), options[++i]);
+                }
+                else
+                {
+                    args.Add(options[i]);
+                }
+            }
+
             string root = AppDomain.CurrentDomain.BaseDirectory;
 
             while (!File.Exists(Path.Combine(root, "FictionEngine.slnx")))
@@ -21,7 +42,7 @@ namespace FictionEngine.Game
                 root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
             }
 
-            Application.persistentDataPath = args.Length > 0 ? args[0] : Path.Combine(root, "examples", "Game", "bin", "save");
+            Application.persistentDataPath = args.Count > 0 ? args[0] : Path.Combine(root, "examples", "Game", "bin", "save");
             Directory.CreateDirectory(Application.persistentDataPath);
             DemoScene.Build(Path.Combine(root, "003_FictionEngine", "Resources"));
 
@@ -34,6 +55,8 @@ namespace FictionEngine.Game
                 for (int frame = 0; frame < 90; frame++)
                 {
                     Host.Frame();
+                    // At the screen's pace, so the room server's answers come in real time.
+                    System.Threading.Thread.Sleep(16);
                     Print(printed, feedbacks);
                 }
 
