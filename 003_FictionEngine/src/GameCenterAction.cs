@@ -1,4 +1,5 @@
 using UnityEngine;
+using Helper.UI;
 
 public class GameCenterAction : MenuAction {
 	private void Awake ()
@@ -6,18 +7,18 @@ public class GameCenterAction : MenuAction {
 		this.gameObject.SetActive (false);
 	}
 
-	public override void execute ()
+	public override void Execute ()
 	{
-		base.execute ();
+		base.Execute ();
 
 		if (UnityEngine.Social.localUser.authenticated) {
-			GameCenterManager.instance.showAchievements ();
+			GameCenterManager.instance.ShowAchievements ();
 		}
 		else {
 			// Achievements appear only after sign-in succeeds; a failed sign-in shows nothing.
-			GameCenterManager.instance.authenticate (delegate (bool result) {
+			GameCenterManager.instance.Authenticate (delegate (bool result) {
 				if (result) {
-					GameCenterManager.instance.showAchievements ();
+					GameCenterManager.instance.ShowAchievements ();
 				}
 			});
 		}

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 [RequireComponent(typeof(Button))]
 public class HideGUIButton : MonoBehaviour {
-    public ReceiverCanvasAlpha _canvasReceiver = default;
+    public Helper.Animation.CanvasFade _canvasReceiver = default;
     CanvasGroup _group = default;
     Button _button = default;
     bool _visible = true;
@@ -15,19 +15,19 @@ public class HideGUIButton : MonoBehaviour {
     }
 
     void Start() {
-        InGamePopup.instance.OnDisplay += OnDisplayPopup;
-        InGamePopup.instance.OnValidation += OnValidationPopup;
+        Helper.Utilities.Popup.instance.OnDisplay += OnDisplayPopup;
+        Helper.Utilities.Popup.instance.OnValidation += OnValidationPopup;
     }
 
     public void onClick() {
         if(_visible) {
-            _canvasReceiver.rewind();
+            _canvasReceiver.Rewind();
             // A hidden overlay stops catching clicks, so the invisible interface no longer
             // swallows input.
             _group.blocksRaycasts = false;
         }
         else {
-            _canvasReceiver.play();
+            _canvasReceiver.Play();
             _group.blocksRaycasts = true;
         }
 

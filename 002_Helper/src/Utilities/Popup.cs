@@ -34,6 +34,13 @@ namespace Helper.Utilities
 		private float m_buttonHeight;
 		#endregion
 
+		#region Public Events
+		/// <summary>Raised when the popup shows.</summary>
+		public event Action OnDisplay;
+		/// <summary>Raised when the popup is answered (confirmed or cancelled).</summary>
+		public event Action OnValidation;
+		#endregion
+
 		#region Public Properties
 		public static Popup instance
 		{ 
@@ -126,6 +133,7 @@ namespace Helper.Utilities
 			m_text.rectTransform.SetSizeWithCurrentAnchors (RectTransform.Axis.Vertical, m_text.preferredHeight);
 			float y = Mathf.Abs(m_text.rectTransform.anchoredPosition.y) * 2 + m_text.preferredHeight + 20 + m_buttonHeight;
 			m_popupRectTransform.SetSizeWithCurrentAnchors (RectTransform.Axis.Vertical, y);
+			OnDisplay?.Invoke ();
 		}
 		#endregion
 
@@ -147,6 +155,7 @@ namespace Helper.Utilities
 
 		private void Validate()
 		{
+			OnValidation?.Invoke ();
 			if (m_callback != null) 
 			{
 				m_callback.Invoke (true);
@@ -156,6 +165,7 @@ namespace Helper.Utilities
 
 		private void Cancel()
 		{
+			OnValidation?.Invoke ();
 			if (m_callback != null) 
 			{
 				m_callback.Invoke (false);
