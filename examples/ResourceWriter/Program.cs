@@ -29,6 +29,7 @@ namespace FictionEngine.ResourceWriter
 
 			DataManager.SaveBinaryData(Path.Combine(engine, "Settings.bytes"), Settings());
 			WriteDemo(Path.Combine(engine, "Stories", "demo_0.bytes"));
+			Achievements.Write(Path.Combine(root, "003_FictionEngine", "Resources", "Data", "achievements.bytes"));
 		}
 
 
