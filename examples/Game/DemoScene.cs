@@ -15,6 +15,9 @@ namespace FictionEngine.Game
     /// </summary>
     public static class DemoScene
     {
+        /// <summary> The achievements action (it deactivates itself, so Find does not see it). </summary>
+        private static GameCenterAction s_achievements;
+
         #region Build
 
         /// <summary>
@@ -70,6 +73,23 @@ namespace FictionEngine.Game
             Child(canvas.transform, "Configuration", typeof(ConfigurationFactory));
 
             canvas.SetActive(true);
+            BuildInterfaceButtons();
+        }
+
+        /// <summary>
+        /// The hide-interface button over the template's UI (the button's onClick calls it, as the
+        /// scene wires it) and the achievements action.
+        /// </summary>
+        private static void BuildInterfaceButtons()
+        {
+            GameObject hide = new GameObject("Hide Interface");
+
+            hide.SetActive(false);
+            hide.AddComponent<Button>();
+            hide.GetComponent<Button>().onClick.AddListener(hide.AddComponent<HideGUIButton>().onClick);
+            hide.GetComponent<HideGUIButton>()._canvasReceiver = GameObject.Find("Classic(Clone)").GetComponent<CanvasFade>();
+            hide.SetActive(true);
+            s_achievements = new GameObject("Achievements").AddComponent<GameCenterAction>();
         }
 
         /// <summary>
@@ -78,7 +98,13 @@ namespace FictionEngine.Game
         /// </summary>
         private static void BuildTemplate()
         {
-            GameObject template = Prefab("Templates/Classic", "Classic", typeof(Canvas));
+            GameObject template = Prefab("Templates/Classic", "Classic", typeof(Canvas), typeof(CanvasGroup), typeof(CanvasFade));
+
+            // The interface fades in at the start; the hide-interface button rewinds and plays it.
+            template.GetComponent<CanvasGroup>().alpha = 0f;
+            Host.SetField(template.GetComponent<CanvasFade>(), "m_target", 1f);
+            Host.SetField(template.GetComponent<CanvasFade>(), "m_duration", 0.2f);
+            Host.SetField(template.GetComponent<CanvasFade>(), "m_playAtStart", true);
 
             Child(template.transform, "UI Manager", typeof(MobileUIManager));
             GameObject flow = Child(template.transform, "Flow", typeof(MobileFlow));
@@ -262,6 +288,35 @@ namespace FictionEngine.Game
             }
 
             return shown;
+        }
+
+        /// <summary>
+        /// Presses the hide-interface button; tells what happened.
+        /// </summary>
+        public static string HideInterface()
+        {
+            Button button = UnityEngine.Object.FindObjectOfType<HideGUIButton>().GetComponent<Button>();
+
+            if (!button.interactable)
+            {
+                return "(the hide-interface button is locked while the popup shows)";
+            }
+
+            Host.Click(button);
+
+            return GameObject.Find("Classic(Clone)").GetComponent<CanvasGroup>().blocksRaycasts ? "(interface shown)" : "(interface hidden)";
+        }
+
+        /// <summary>
+        /// Runs the achievements action; tells whether the achievements screen opened.
+        /// </summary>
+        public static string ShowAchievements()
+        {
+            int shown = Host.achievementsShown;
+
+            s_achievements.Execute();
+
+            return Host.achievementsShown > shown ? "(achievements screen opened)" : "(sign-in failed: no achievements screen)";
         }
 
         /// <summary>

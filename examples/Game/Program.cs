@@ -8,7 +8,7 @@ namespace FictionEngine.Game
 {
     /// <summary>
     /// The game's start: builds the scene, runs frames and prints what the screen shows; a number
-    /// clicks that choice, an empty line taps the screen, the end of input quits.
+    /// clicks that choice, an empty line taps the screen, h hides or shows the interface, a opens the achievements, the end of input quits.
     /// </summary>
     public static class Program
     {
@@ -54,7 +54,11 @@ namespace FictionEngine.Game
 
                 int choice;
 
-                if (popup != null)
+                if (line == "h" || line == "a")
+                {
+                    Console.WriteLine(line == "h" ? DemoScene.HideInterface() : DemoScene.ShowAchievements());
+                }
+                else if (popup != null)
                 {
                     Host.Click(GameObject.Find("ok").GetComponent<Button>());
                 }
