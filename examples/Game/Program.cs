@@ -9,8 +9,9 @@ namespace FictionEngine.Game
 {
     /// <summary>
     /// The game's start: builds the scene, runs frames and prints what the screen shows; a number
-    /// clicks that choice, an empty line taps the screen, the end of input quits. Arguments: [save
-    /// folder] and the online menu's options: --online --room ROOM --name NAME [--server URL].
+    /// clicks that choice, an empty line taps the screen, h hides or shows the interface, a opens the
+    /// achievements, the end of input quits. Arguments: [save folder] and the online menu's options:
+    /// --online --room ROOM --name NAME [--server URL].
     /// </summary>
     public static class Program
     {
@@ -88,7 +89,11 @@ namespace FictionEngine.Game
 
                 int choice;
 
-                if (popup != null)
+                if (line == "h" || line == "a")
+                {
+                    Console.WriteLine(line == "h" ? DemoScene.HideInterface() : DemoScene.ShowAchievements());
+                }
+                else if (popup != null)
                 {
                     Host.Click(GameObject.Find("ok").GetComponent<Button>());
                 }
