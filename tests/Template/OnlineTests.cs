@@ -53,7 +53,7 @@ public class OnlineTests : IDisposable
             Start("ann");
             Until(() => Choices().Count > 0);
             Assert.Equal(new[] { "I'm ready.", "Not yet." }, Choices());
-            Host.Click(DemoScene.Choices()[0]);
+            Host.Click(DemoScene.Choices().Where(b => b.name != "Checkpoint").ToList()[0]);
             Assert.Contains("Waiting Validation", DemoScene.Feedbacks());
             Until(() => DemoScene.Feedbacks().Contains("Other Player Turn"));
             Assert.Empty(Choices());
@@ -62,7 +62,7 @@ public class OnlineTests : IDisposable
             Until(() => Choices().Count > 0);
             Assert.Contains("> I'm ready.", Flow());
             Assert.Equal(new[] { "Jo: I'll take the helm.", "Jo: I'm staying ashore." }, Choices());
-            Host.Click(DemoScene.Choices()[1]);
+            Host.Click(DemoScene.Choices().Where(b => b.name != "Checkpoint").ToList()[1]);
             Until(() => DemoScene.Feedbacks().Contains("Other Player Turn"));
 
             Start("ann");
@@ -159,9 +159,10 @@ public class OnlineTests : IDisposable
         return DemoScene.Messages().SelectMany(chunk => chunk).ToList();
     }
 
+    /// <summary>The story's choices, without the checkpoint button that shows until the game starts.</summary>
     private static List<string> Choices()
     {
-        return DemoScene.Choices().Select(b => b.GetComponentInChildren<UnityEngine.UI.Text>().text).ToList();
+        return DemoScene.Choices().Where(b => b.name != "Checkpoint").Select(b => b.GetComponentInChildren<UnityEngine.UI.Text>().text).ToList();
     }
 
     /// <summary>Queues a server answer (status and body) for the next request.</summary>
