@@ -67,10 +67,6 @@ namespace FictionEngine.Template.Classic
         {
             AudioClip clip = Resources.Load<AudioClip>(path);
             AudioSource playing = m_sources[m_current];
-            if (playing.isPlaying && playing.clip == clip)
-            {
-                return;
-            }
 
             // The playing channel fades out and stops once silent.
             m_fades[m_current].Play(playing.Stop);
