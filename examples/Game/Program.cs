@@ -19,6 +19,9 @@ namespace FictionEngine.Game
         {
             List<string> args = new List<string>();
 
+            // The room server's address on this machine, unless --server names another.
+            PlayerSettings.instance.Add("Server", "http://localhost:8080/");
+
             for (int i = 0; i < options.Length; i++)
             {
                 if (options[i] == "--online")

@@ -61,7 +61,6 @@ namespace UnityEngine
         [SerializeField] private float m_Volume = 1f;
         [NonSerialized] private bool m_playing;
         [NonSerialized] private float m_time;
-        [NonSerialized] private readonly List<float> m_oneShots = new List<float>();
         #endregion
 
         #region Properties
@@ -71,10 +70,10 @@ namespace UnityEngine
             set { m_Volume = Mathf.Clamp01(value); }
         }
 
-        /// <summary>Whether the clip (or a one-shot sound) is playing.</summary>
+        /// <summary>Whether the clip is playing.</summary>
         public bool isPlaying
         {
-            get { return m_playing || m_oneShots.Count > 0; }
+            get { return m_playing; }
         }
 
         /// <summary>The play position in seconds.</summary>
@@ -96,25 +95,11 @@ namespace UnityEngine
         {
             m_playing = false;
             m_time = 0f;
-            m_oneShots.Clear();
-        }
-
-        /// <summary>Plays a clip over the current one, for its length.</summary>
-        public void PlayOneShot(AudioClip clip)
-        {
-            if (clip != null)
-                m_oneShots.Add(clip.length);
         }
 
         /// <summary>Moves the play position by one frame.</summary>
         internal void Advance(float dt)
         {
-            for (int i = m_oneShots.Count - 1; i >= 0; i--)
-            {
-                m_oneShots[i] -= dt;
-                if (m_oneShots[i] <= 0f)
-                    m_oneShots.RemoveAt(i);
-            }
             if (!m_playing)
                 return;
             m_time += dt;

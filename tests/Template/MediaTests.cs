@@ -120,8 +120,9 @@ public class MediaTests : GameTest
     [Fact]
     public void AChangeDuringRecoveryIsAppliedAfterItWithoutATransition()
     {
+        m_queue.OnStartRecovery();
         m_background.OnStartRecovery();
-        m_background.Change("Backgrounds/Night");
+        m_queue.Add(Animator.StringToHash("ChangeBackground"), "Backgrounds/Night");
         Assert.Equal("Backgrounds/Harbour", m_background.last);
 
         m_background.OnEndRecovery();

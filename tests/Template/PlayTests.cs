@@ -11,7 +11,7 @@ using FictionEngine.Template.Classic;
 
 /// <summary>
 /// T1-T3: the game starts from the example's scene and the demo story plays offline; then the
-/// queue, the buttons and the save error.
+/// queue, the buttons and the save error, whose cancelled choice leaves the save.
 /// </summary>
 public class PlayTests : GameTest
 {
@@ -99,5 +99,12 @@ public class PlayTests : GameTest
         Assert.Contains("save.bytes", DemoScene.PopupText());
         Assert.Equal(m_start, Flow());
         Assert.Equal(new[] { "I'm ready.", "Not yet." }, Choices());
+
+        // The cancelled choice's step is not saved with the next one.
+        Host.Click(GameObject.Find("ok").GetComponent<UnityEngine.UI.Button>());
+        Host.Frames(30);
+        Choose(1);
+        Helper.Utilities.DataManager.LoadBinaryData(Path.Combine(Application.persistentDataPath, "save.bytes"), out GameData data);
+        Assert.Equal(new[] { 2, 5 }, data.path.ToArray());
     }
 }

@@ -13,8 +13,8 @@ using FictionEngine.Game;
 using FictionEngine.Template.Classic;
 
 /// <summary>
-/// T4-T6: save and resume, checkpoints and the ending from the example's scene; then a cancelled
-/// choice, the dead end's reset, checkpoints during recovery and removeSaveAtStart.
+/// T4-T6: save and resume, checkpoints (the dead end resets the path) and the ending from the
+/// example's scene; then checkpoints during recovery and removeSaveAtStart.
 /// </summary>
 public class SaveTests : GameTest
 {
@@ -70,6 +70,8 @@ public class SaveTests : GameTest
         Choose(1);
         Choose(1);
         Assert.Equal(new[] { "Back to the checkpoint" }, Choices());
+        // The dead end resets the path.
+        Assert.False(File.Exists(PathOf("save")));
 
         Choose(1);
         Host.Frames(60);
@@ -88,47 +90,6 @@ public class SaveTests : GameTest
 
         Assert.Contains("The End", DemoScene.Feedbacks());
         Assert.Empty(Choices());
-    }
-
-    [Fact]
-    public void BackgroundsAskedDuringTheRecoveryAreAppliedAfterIt()
-    {
-        Queue queue = Object.FindObjectOfType<Queue>();
-        BackgroundItem character = GameObject.Find("Character").GetComponent<BackgroundItem>();
-
-        queue.OnStartRecovery();
-        character.OnStartRecovery();
-        queue.Add(Animator.StringToHash("ChangeCharacter"), "Backgrounds/Harbour");
-        Assert.Equal("Characters/Mara", character.last);
-
-        character.OnEndRecovery();
-        Assert.Equal("Backgrounds/Harbour", character.last);
-    }
-
-    [Fact]
-    public void ACancelledChoiceRemovesItsSavedStep()
-    {
-        using (new FileStream(PathOf("save"), FileMode.Create, FileAccess.ReadWrite, FileShare.None))
-        {
-            Choose(1);
-        }
-
-        Host.Click(GameObject.Find("ok").GetComponent<UnityEngine.UI.Button>());
-        Host.Frames(30);
-        Choose(1);
-        Assert.Equal(new[] { 2, 5 }, SavedPath());
-    }
-
-    [Fact]
-    public void ADeadEndResetsThePath()
-    {
-        Choose(1);
-        Choose(1);
-        Assert.False(File.Exists(PathOf("save")));
-
-        Restart();
-        Host.Frames(30);
-        Assert.Equal(new[] { "I'm ready.", "Not yet." }, Choices());
     }
 
     [Fact]

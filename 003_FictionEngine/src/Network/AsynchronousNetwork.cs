@@ -18,9 +18,6 @@ namespace FictionEngine.Network
     {
         #region Fields
 
-        /// <summary> The server used when the settings name none: this machine. </summary>
-        private const string m_defaultServer = "http://localhost:8080/";
-
         /// <summary> The singleton instance. </summary>
         private static AsynchronousNetwork m_instance;
 
@@ -106,7 +103,7 @@ namespace FictionEngine.Network
         /// <param name="callback">Called on the main thread with an error or null, and the body.</param>
         private void Request(string method, string query, Action<string, string> callback)
         {
-            string url = Setting("Server", m_defaultServer).TrimEnd('/') + "/room?id=" + Uri.EscapeDataString(Setting("Room", ""))
+            string url = Setting("Server", "").TrimEnd('/') + "/room?id=" + Uri.EscapeDataString(Setting("Room", ""))
                 + "&name=" + Uri.EscapeDataString(Setting("Name", "")) + query;
 
             ThreadPool.QueueUserWorkItem(state =>
