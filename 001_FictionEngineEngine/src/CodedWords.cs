@@ -164,8 +164,8 @@ namespace FictionEngine.Engine
 		{
 			
 			// A second instance destroys its own GameObject and stops, so only the first one loads
-			// the words.
-			if ( s_instance == null )
+			// the words. The getter may already hold this object when another script read it first.
+			if ( s_instance == null || s_instance == this )
 			{
 				s_instance = this;
 			}

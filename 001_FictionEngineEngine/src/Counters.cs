@@ -63,7 +63,7 @@ namespace FictionEngine.Engine
             {
                 // An update to a missing counter creates it with the operand as its start value,
                 // whatever the operator, and with no behaviour.
-                AddCounter(hash, value, valueIsCounter, 'n', 0, 0);
+                AddCounter(hash, value, false, 'n', 0, 0);
                 return;
             }
             

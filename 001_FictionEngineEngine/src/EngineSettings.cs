@@ -51,7 +51,8 @@ namespace FictionEngine.Engine
         #region EngineHook
         private void Awake()
         {
-            if (m_instance == null)
+            // The getter may already hold this object when another script read it first.
+            if (m_instance == null || m_instance == this)
             {
                 m_instance = this;
                 // Only the first instance survives scene loads; later instances destroy themselves

@@ -52,7 +52,8 @@ namespace FictionEngine.Engine
 		/// </summary>
 		private void Awake()
 		{
-			if ( m_instance == null )
+			// The getter may already hold this object when another script read it first.
+			if ( m_instance == null || m_instance == this )
 			{
 				m_instance = this;
 			}

@@ -20,7 +20,7 @@ namespace FictionEngine.Engine {
 
         /// <summary>
         /// Matches everything from '&lt;' up to the next '&gt;'. This also catches rich-text tags
-        /// such as &lt;color=...&gt;, for which the parse below fails.
+        /// such as &lt;color=...&gt;, which the parse below leaves as they are.
         /// </summary>
         private static string s_pattern = "<[^>]+>";
         #endregion
@@ -57,11 +57,13 @@ namespace FictionEngine.Engine {
         #region Method Resolving
         private static string Apply(Match match) {
             // Splits on spaces, so the second word must be an integer type. Resolvers such as
-            // CodedWordResolver read their argument from the third word. A tag with no space
-            // throws here.
+            // CodedWordResolver read their argument from the third word. A tag with no space or
+            // no integer second word is a rich-text tag and stays in the text.
             string[] parameters = match.Value.Split ( ' ' );
 
-            int type = int.Parse ( parameters [ 1 ] );
+            int type;
+            if ( parameters.Length < 2 || !int.TryParse ( parameters [ 1 ], out type ) )
+                return match.Value;
 
             for ( int i = 0; i < s_resolvers.Length; i++ )
                 if ( type == s_resolvers [ i ].type ) {

@@ -43,6 +43,7 @@ public class EffectsTests : EngineTest
             new UpdateCounter { hash = H("c"), effectValue = 10, operatorToUse = '+' },
             new ActivateCounter { hash = H("l"), effectValue = 9, behavior = 'l', max = 9 },
             new UpdateCounter { hash = H("l"), effectValue = 1, operatorToUse = '+' },
+            new UpdateCounter { hash = H("copy"), effectValue = H("c"), valueIsCounter = true, operatorToUse = '+' },
             new ActivateCounter { hash = H("m"), effectValue = 0, behavior = 'l', max = 9 },
             new UpdateCounter { hash = H("m"), effectValue = 1, operatorToUse = '-' },
             new UpdateCounter { hash = H("n"), effectValue = H("c"), valueIsCounter = true, operatorToUse = '*' },
@@ -55,7 +56,7 @@ public class EffectsTests : EngineTest
 
         story.Pick(0);
 
-        Assert.Equal(new[] { 6, 0, 9, 7, 2, 8, -1 }, new[] { "c", "l", "m", "n", "new", "e", "gone" }.Select(n => story.GetCounterValue(H(n))));
+        Assert.Equal(new[] { 6, 0, 9, 7, 2, 8, -1, 6 }, new[] { "c", "l", "m", "n", "new", "e", "gone", "copy" }.Select(n => story.GetCounterValue(H(n))));
     }
 
     [Fact]
