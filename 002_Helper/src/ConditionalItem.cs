@@ -67,6 +67,17 @@ namespace Helper {
             }
 
             /// <summary>
+            /// Called when destroyed
+            /// </summary>
+            private void OnDestroy() {
+
+                for (int k = 0; k < m_conditions.Length; k++) {
+
+                    m_conditions[k].item.OnChange -= OnConditionChange;
+                }
+            }
+
+            /// <summary>
             /// Called when the value of a condition item changes
             /// </summary>
             private void OnConditionChange() {

@@ -39,6 +39,17 @@ namespace Helper {
             }
 
             /// <summary>
+            /// Called when destroyed
+            /// </summary>
+            private void OnDestroy() {
+
+                for (int k = 0; k < items.Length; k++) {
+
+                    items[k].OnChange -= OnItemChanged;
+                }
+            }
+
+            /// <summary>
             /// Called when one of the items changes
             /// </summary>
             private void OnItemChanged() {

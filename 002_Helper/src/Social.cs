@@ -184,9 +184,9 @@ namespace Helper {
 
                 if(status) {
 
-                    // A successful report removes the name locally, so later calls for it return
-                    // early.
-                    ReportProgress(achievement, progress, (bool response) => { if (response) m_localAchievements.Remove(achievement); });
+                    // A successful complete report removes the name locally, so later calls for it
+                    // return early; a partial report keeps it for the completion.
+                    ReportProgress(achievement, progress, (bool response) => { if (response && progress >= 100) m_localAchievements.Remove(achievement); });
                 }
             }
 

@@ -170,7 +170,7 @@ namespace FictionEngine.Game
         /// </summary>
         private static void BuildPopup()
         {
-            GameObject popup = Prefab("Assets/Prefabs/Popup", "Popup", typeof(Popup), typeof(CanvasFade));
+            GameObject popup = Prefab("Prefabs/Popup", "Popup", typeof(Popup), typeof(CanvasFade));
             Popup component = popup.GetComponent<Popup>();
 
             foreach (string name in new[] { "m_ok", "m_confirm", "m_cancel", "m_background" })

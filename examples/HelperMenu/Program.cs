@@ -105,7 +105,7 @@ namespace HelperMenu
             return menu;
         }
 
-        /// <summary>The popup prefab, held under Assets/Prefabs/Popup as the editor holds it.</summary>
+        /// <summary>The popup prefab, held under Resources/Prefabs/Popup as the editor holds it.</summary>
         private static void RegisterPopup()
         {
             RectTransform popup = Host.Prefab("Popup").AddComponent<RectTransform>();
@@ -122,7 +122,7 @@ namespace HelperMenu
             Host.SetField(component, "m_background", Rect("Background", popup, Screen.width, Screen.height).gameObject.AddComponent<Button>());
             Host.SetField(component, "m_popupRectTransform", panel);
             Host.SetField(component, "m_animations", new AnimationBase[] { fade });
-            Host.Register("Assets/Prefabs/Popup", popup.gameObject);
+            Host.Register("Prefabs/Popup", popup.gameObject);
         }
 
         private static RectTransform Rect(string name, Transform parent, float width, float height)

@@ -121,7 +121,8 @@ namespace HelperTests
             prefab.AddComponent<Bullet>();
             GameObject go = Build.Inactive("Pooler");
             ObjectsPooler pooler = go.AddComponent<ObjectsPooler>();
-            Host.SetField(pooler, "m_pools", new[] { new ObjectsPooler.Pool { prefab = prefab, instances = 2 } });
+            GameObject shell = Host.Prefab("Shell");
+            Host.SetField(pooler, "m_pools", new[] { new ObjectsPooler.Pool { prefab = prefab, instances = 2 }, new ObjectsPooler.Pool { prefab = shell, instances = 0 } });
             go.SetActive(true);
             Assert.Same(pooler, ObjectsPooler.instance);
             Assert.Equal(2, go.transform.childCount);
@@ -141,6 +142,8 @@ namespace HelperTests
             Assert.Same(a, pooler.Instantiate("Bullet"));
             Assert.Equal(2, a.GetComponent<Bullet>().handedOut);
             Assert.Null(pooler.Instantiate("Rocket"));
+            // A pool of no instances grows by one.
+            Assert.NotNull(pooler.Instantiate("Shell"));
         }
 
         [Fact]
@@ -166,6 +169,11 @@ namespace HelperTests
                 Assert.Equal(4f, back.Evaluate(2f));
             }
             Assert.Null(missing);
+
+            // A file holding a type that no save holds is refused.
+            DataManager.SaveBinaryData(path, new System.Text.StringBuilder("x"));
+            System.Text.StringBuilder other;
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(() => DataManager.LoadBinaryData(path, out other));
         }
 
         [Fact]
@@ -191,7 +199,8 @@ namespace HelperTests
             Host.socialSignIn = true;
             social.ShowAchievements();
             Assert.Equal(1, Host.achievementsShown);
-            // Reported under this platform's id for the achievement.
+            // Reported under this platform's id for the achievement, half done then complete.
+            social.CompleteAchievement("First", 50);
             social.CompleteAchievement("First", 100);
             UnityEngine.Social.LoadAchievements(list => progress = list.Single(a => a.id == "first.id").percentCompleted);
             Assert.Equal(100, progress);

@@ -91,6 +91,16 @@ namespace HelperTests
             Assert.Equal(1f, tabs[1].GetComponent<CanvasGroup>().alpha);
             Assert.True(tabs[0].button.interactable);
             Assert.False(tabs[1].button.interactable);
+
+            // With no tab shown at first, the selected one shows at once.
+            GameObject none = Build.Inactive("No Tab");
+            TabsManager first = none.AddComponent<TabsManager>();
+            first.start = -1;
+            first.tabs = tabs;
+            none.SetActive(true);
+            first.Select(0);
+            Assert.Equal(0, first.current);
+            Assert.True(tabs[0].content.activeSelf);
         }
 
         [Fact]
@@ -126,6 +136,15 @@ namespace HelperTests
             Assert.False(delete.gameObject.activeSelf);
             Assert.False(b.gameObject.activeSelf);
             Assert.Equal(50f, list.GetComponent<RectTransform>().rect.height);
+
+            // An item already under a list when it wakes is selected by a click too.
+            GameObject saved = Build.Inactive("Saved");
+            saved.AddComponent<RectTransform>();
+            NameItem old = Build.Ui<NameItem>("Old", saved.transform, 300f, 30f);
+            List other = saved.AddComponent<List>();
+            saved.SetActive(true);
+            Host.Click(old.GetComponent<Button>());
+            Assert.Same(old, other.value);
         }
 
         [Fact]
@@ -167,7 +186,7 @@ namespace HelperTests
             Assert.Equal(-20f, footer.anchoredPosition.y);
         }
 
-        /// <summary>The popup prefab as the editor holds it under Assets/Prefabs/Popup.</summary>
+        /// <summary>The popup prefab as the editor holds it under Resources/Prefabs/Popup.</summary>
         private static void RegisterPopup()
         {
             GameObject go = Host.Prefab("Popup");
@@ -183,7 +202,7 @@ namespace HelperTests
             Host.SetField(popup, "m_text", Build.Ui<Text>("Text", panel, 500f, 20f));
             Host.SetField(popup, "m_popupRectTransform", panel);
             Host.SetField(popup, "m_animations", new AnimationBase[] { fade });
-            Host.Register("Assets/Prefabs/Popup", go);
+            Host.Register("Prefabs/Popup", go);
         }
 
         [Fact]
@@ -222,6 +241,13 @@ namespace HelperTests
             Assert.False(panel.FindChild("m_cancel").gameObject.activeSelf);
             Host.Click(panel.FindChild("m_ok").GetComponent<Button>());
             Assert.True(ok);
+
+            // With no animation the popup closes at once.
+            Host.Frames(15);
+            Host.SetField(popup, "m_animations", new AnimationBase[0]);
+            popup.Activate("Saved.");
+            Host.Click(panel.FindChild("m_ok").GetComponent<Button>());
+            Assert.False(popup.gameObject.activeSelf);
         }
     }
 }

@@ -36,9 +36,12 @@ namespace Helper.UI
         void Awake()
         {
             m_rectTransform = GetComponent<RectTransform>();
-            // Items already under this object at wake time are taken in child order but are not
-            // subscribed to onSelection here.
+            // Items already under this object at wake time are taken in child order.
             m_items = GetComponentsInChildren<IListItem>().ToList<IListItem>();
+            for (int i = 0; i < m_items.Count; i++)
+            {
+                m_items[i].onSelection += OnItemSelection;
+            }
             m_hastable = new Hashtable();
             m_hastable.Add("Duration", translationDuration);
             m_hastable.Add("Curve", translationCurve);

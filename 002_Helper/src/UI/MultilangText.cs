@@ -57,7 +57,7 @@ namespace Helper.UI
         {
             // Subscribes at wake so instances created after a language change still receive later
             // changes.
-            base.Start();
+            base.Awake();
             s_onLangChange += UpdateText;
             UpdateText();
         }

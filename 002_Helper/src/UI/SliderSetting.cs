@@ -25,6 +25,8 @@ namespace Helper.UI
             base.InitializeValue(value);
             // Value must be a boxed float or the cast throws.
             m_slider.value = (float)value;
+            // The slider's change event started the wait; an initial value raises no onChanged.
+            m_timer = 0;
         }
 
         protected virtual void OnValueChanged(float value)

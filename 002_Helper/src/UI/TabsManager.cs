@@ -52,6 +52,15 @@ namespace Helper.UI
             if (m_current == index || m_onTransition)
                 return;
 
+            // With no tab shown there is nothing to rewind, so the tab shows at once.
+            if (m_current == -1)
+            {
+                InstantSelect(index);
+                if (onTransition != null)
+                    onTransition();
+                return;
+            }
+
             m_to = index;
             tabs[m_current].Deselect();
             tabs[m_to].Select();
@@ -81,12 +90,19 @@ namespace Helper.UI
         }
 
         /// <summary>
-        /// Switches without a transition and is not blocked by one in progress.
+        /// Switches without a transition and drops one in progress.
         /// </summary>
         public void InstantSelect(int index)
         {
             if (m_current == index)
                 return;
+
+            // A rewind with no callback replaces the running transition's end.
+            if (m_onTransition)
+            {
+                m_onTransition = false;
+                tabs[m_current].animation.Rewind();
+            }
 
             if (m_current != -1)
             {

@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace Helper.Utilities
@@ -27,7 +30,9 @@ namespace Helper.Utilities
 			if (!File.Exists (path)) { return; }
 			try
 			{
+				// A file on disk may have been altered, so it builds only the types a save holds.
 				BinaryFormatter bf = new BinaryFormatter ();
+				bf.Binder = new SaveBinder ();
 				using (FileStream file = File.Open (path, FileMode.Open))
 				{
 					result = (T)bf.Deserialize (file);
@@ -53,6 +58,46 @@ namespace Helper.Utilities
 			catch(IOException)
 			{
 				throw;
+			}
+		}
+
+		/// <summary>
+		/// Binds the types of the game's own assemblies and mscorlib's plain values and generic
+		/// collections; any other type stops the load.
+		/// </summary>
+		private class SaveBinder : SerializationBinder
+		{
+			private static readonly string[] s_assemblies = { "Helper", "FictionEngine.Engine", "Assembly-CSharp", "mscorlib" };
+
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				Type type = Array.IndexOf (s_assemblies, new AssemblyName (assemblyName).Name) < 0 ? null : Type.GetType (typeName + ", " + assemblyName);
+				if (type == null || !IsAllowed (type))
+				{
+					throw new SerializationException ("A save file may not hold the type " + typeName + ".");
+				}
+				return type;
+			}
+
+			private static bool IsAllowed(Type type)
+			{
+				if (type.IsArray)
+				{
+					return IsAllowed (type.GetElementType ());
+				}
+				if (type.IsGenericType)
+				{
+					foreach (Type argument in type.GetGenericArguments ())
+					{
+						if (!IsAllowed (argument)) { return false; }
+					}
+					type = type.GetGenericTypeDefinition ();
+				}
+				if (type.Assembly == typeof(object).Assembly)
+				{
+					return type.IsPrimitive || type == typeof(string) || type == typeof(object) || type.Namespace == "System.Collections.Generic";
+				}
+				return Array.IndexOf (s_assemblies, type.Assembly.GetName ().Name) >= 0;
 			}
 		}
 	}

@@ -40,8 +40,8 @@ namespace Helper.Utilities
 		#region MonoBehaviour Methods
 		private void Awake()
 		{
-			// Singleton
-			if (m_instance == null) 
+			// Singleton (the getter may already hold this object when another script read it first).
+			if (m_instance == null || m_instance == this) 
 			{
 				m_instance = this;
 			} else {
@@ -117,7 +117,8 @@ namespace Helper.Utilities
 	    private void InstantiateNewWave(string name)
 	    {
 			int pool = FindObjectByName (name);
-			for (int i = 0; i < m_pools[pool].instances; i++) 
+			// A wave holds at least one object, so the caller always finds one in it.
+			for (int i = 0; i < System.Math.Max (1, m_pools[pool].instances); i++) 
 			{
 				m_objects [pool].Add (Instantiate (m_pools [pool].prefab));
 				m_objects [pool][m_objects[pool].Count - 1].transform.SetParent (transform);

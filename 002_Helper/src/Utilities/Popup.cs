@@ -48,7 +48,7 @@ namespace Helper.Utilities
 			{ 
 				if (m_instance == null) 
 				{ 
-					GameObject go = Resources.Load<GameObject> ("Assets/Prefabs/Popup");
+					GameObject go = Resources.Load<GameObject> ("Prefabs/Popup");
 					if (go != null) 
 					{
 						m_instance = Instantiate (go).GetComponent<Popup> ();
@@ -140,6 +140,11 @@ namespace Helper.Utilities
 		#region Private Methods
 		private void Hide()
 		{
+			// With no animation to rewind, nothing calls Deactivate at the end of one.
+			if (m_animations.Length == 0)
+			{
+				Deactivate ();
+			}
 			for (int i = 0; i < m_animations.Length; i++) 
 			{
 				if (i == 0) 
