@@ -81,13 +81,21 @@ internal static class StoryData
     /// </summary>
     public static Story Load(int maxPunchlines, params FictionObject[] objects)
     {
+        Register("test", objects);
+
+        return new Story("test", 0, maxPunchlines);
+    }
+
+    /// <summary>
+    /// Registers the objects as the story file of this name (language 0).
+    /// </summary>
+    public static void Register(string file, params FictionObject[] objects)
+    {
         using (MemoryStream stream = new MemoryStream())
         {
             new BinaryFormatter().Serialize(stream, new ObjectsContainer { objects = objects });
-            Host.Register("Fiction Engine/Stories/test_0", stream.ToArray());
+            Host.Register("Fiction Engine/Stories/" + file + "_0", stream.ToArray());
         }
-
-        return new Story("test", 0, maxPunchlines);
     }
 
     /// <summary>

@@ -102,6 +102,8 @@ public class MediaTests : GameTest
     public void OnlyALaterChangeToAnotherPathPausesTheQueueUntilTheTransitionEnds()
     {
         BackgroundAnimation animation = m_background.GetComponent<BackgroundAnimation>();
+        // As without the Data/Backgrounds resource: the name overlay shows no name.
+        Host.SetField(m_background, "m_names", null);
 
         Assert.False(animation.transitioning);
         Assert.Null(Object.FindObjectOfType<BackgroundName>());
@@ -112,6 +114,15 @@ public class MediaTests : GameTest
         Assert.True(m_queue.pause);
         Assert.True(animation.transitioning);
 
+        Host.Frames(70);
+        Assert.False(m_queue.pause);
+        Assert.False(animation.transitioning);
+
+        // A change to the background named None ends at the switch.
+        Sprite none = Object.Instantiate(Resources.Load<Sprite>("Backgrounds/Night"));
+        none.name = "None";
+        Host.Register("Backgrounds/None", none);
+        m_background.Change("Backgrounds/None");
         Host.Frames(70);
         Assert.False(m_queue.pause);
         Assert.False(animation.transitioning);
@@ -129,5 +140,11 @@ public class MediaTests : GameTest
         Assert.Equal("Backgrounds/Night", m_background.last);
         Assert.False(m_queue.pause);
         Assert.False(m_background.GetComponent<BackgroundAnimation>().transitioning);
+
+        // A later recovery with no change leaves the hidden background hidden.
+        m_background.Hide();
+        m_background.OnStartRecovery();
+        m_background.OnEndRecovery();
+        Assert.Equal(string.Empty, m_background.last);
     }
 }

@@ -85,15 +85,18 @@ public class OnlineTests : IDisposable
 
         GameData room = null;
         GameData empty = null;
+        OnlineDataManager manager = new OnlineDataManager(0, "story");
 
-        new OnlineDataManager(0, "story").Load(data => room = data);
+        manager.Load(data => room = data);
         Until(() => room != null);
-        new OnlineDataManager(0, "story").Load(data => empty = data);
-        Until(() => empty != null);
-
         Assert.Equal(new[] { 3, 0, 2 }, room.path);
         Assert.Equal(new object[] { 1, 7, "ann", "bob" }, new object[] { room.player, room.seed, room.additionalFields["Name1"], room.additionalFields["Name2"] });
+
+        // The same manager loads the room again.
+        manager.Load(data => empty = data);
+        Until(() => empty != null);
         Assert.Empty(empty.path);
+        Assert.Equal("", empty.additionalFields["Name2"]);
     }
 
     [Fact]

@@ -50,6 +50,25 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void TheBotAlsoChoosesWhenNoChoiceIsACustomPunchline()
+    {
+        string save = Application.persistentDataPath;
+        CustomPunchline start = new CustomPunchline { skin = "Mara" }.Set("m_hashedTags", new[] { new Tag { hash = StoryData.H("Start") } }).Set("m_children", new[] { 1 }).Set("m_text", "Mara: Ready?");
+        CustomPunchline mine = new CustomPunchline { skin = "Player", mask = new PlayersMask { value = 1 } }.Set("m_children", new[] { 2 }).Set("m_text", "Go.").Set("m_isPlayerInput", true);
+        Punchline jo = StoryData.Obj("", 3).Input();
+        jo.mask = new PlayersMask { value = 2 };
+        Host.Reset();
+        Application.persistentDataPath = save;
+        StoryData.Register("harbour", start, mine, jo, new CustomPunchline { skin = "Mara" }.Set("m_children", new int[0]).Set("m_text", "Mara: Off we go."));
+        DemoScene.Build(TestPaths.resources);
+        Host.Frames(30);
+
+        Choose(1);
+
+        Assert.Equal(new[] { "Mara: Ready?", "> Go.", "Mara: Off we go." }, Flow());
+    }
+
+    [Fact]
     public void QueueHandsEventsOnInOrderAndHoldsWhilePausedOrWaitingForTheTap()
     {
         Queue queue = Object.FindObjectOfType<Queue>();

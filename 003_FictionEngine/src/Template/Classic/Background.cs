@@ -186,7 +186,7 @@ namespace FictionEngine.Template.Classic
                 m_nameObj.SetActive(true);
                 if (m_name != null)
                 {
-                    m_name.Set(m_names.ContainsKey(currentName) ? m_names[currentName] : string.Empty);
+                    m_name.Set(m_names != null && m_names.ContainsKey(currentName) ? m_names[currentName] : string.Empty);
                 }
 
             }

@@ -211,7 +211,7 @@ namespace FictionEngine.Template.Classic
             if (transitioning)
             {
                 // Reaching 0 or 2 is the midpoint: the content switches, and the animation then
-                // plays back in unless the starting background was None.
+                // plays back in unless the new background is None, which ends the transition here.
                 if (progressTarget == 0 || progressTarget == 2) //Rewind -> Start
                 {
                     OnSwitch();
@@ -224,6 +224,11 @@ namespace FictionEngine.Template.Classic
                     if (from.name != "None")
                     {
                         Play();
+                    }
+                    else
+                    {
+                        progressTarget = 1;
+                        OnComplete();
                     }
                 }
                 else //End

@@ -147,6 +147,7 @@ namespace FictionEngine.Template.Classic
             {
 
                 Change(m_toLoadAfterRecovery);
+                m_toLoadAfterRecovery = null;
 
             }
 

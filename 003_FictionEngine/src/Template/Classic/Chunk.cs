@@ -273,8 +273,12 @@ namespace FictionEngine.Template.Classic
                             break;
 
                     }
-                    // The redraw passes false so the saved records are not added again.
-                    InternalAddObject(t, margin, false, null);
+                    // The redraw passes false so the saved records are not added again. A record of
+                    // another type has no object to draw.
+                    if (t != null)
+                    {
+                        InternalAddObject(t, margin, false, null);
+                    }
 
                 }
 

@@ -358,7 +358,7 @@ namespace FictionEngine.Template.Classic
         private IFictionObject SelectByBotPriority(IFictionObject[] objs)
         {
             // Only custom punchlines are considered, and priorities start at 0. If none are
-            // present, the list is empty and SelectRandom fails on the empty array.
+            // present, the choice is made at random among all the objects.
             byte highestPriority = 0;
 
             for (int i = 0; i < objs.Length; i++)
@@ -389,7 +389,7 @@ namespace FictionEngine.Template.Classic
                 }
             }
 
-            return SelectRandom(objToSelect.ToArray());
+            return SelectRandom(objToSelect.Count > 0 ? objToSelect.ToArray() : objs);
         }
         #endregion
     }

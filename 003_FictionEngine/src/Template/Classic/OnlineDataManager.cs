@@ -58,8 +58,8 @@ namespace FictionEngine.Template.Classic
                 m_data.player  = int.Parse(json["player"]);
                 m_data.seed    = int.Parse(json["seed"]);
                 
-                m_data.additionalFields.Add("Name1", json["name1"]);
-                m_data.additionalFields.Add("Name2", json["name2"]);
+                m_data.additionalFields["Name1"] = json["name1"];
+                m_data.additionalFields["Name2"] = json["name2"];
                 
                 m_data.path.Clear();
                 // The history is a '-' separated list, for example "3-0-2" gives the path [3, 0,
