@@ -101,12 +101,12 @@ namespace FictionEngine.Engine
             return true;
         }
 
-        private int GetValueOf(int value)
+        private int GetValueOf(int hash)
         {
-            if ( !m_counters.ContainsKey ( value ) )
+            if ( !m_counters.ContainsKey ( hash ) )
                 return 0;
 
-            return m_counters [ value ].value;
+            return m_counters [ hash ].value;
         }
 
 

@@ -39,20 +39,20 @@ namespace FictionEngine.Engine.Effects
 			
 			// Builds the positions 0..n-1 and then shuffles them by swapping each slot with a
 			// random slot.
-			int[] i = new int[hashedTags.Length];
+			int[] positions = new int[hashedTags.Length];
 			
-			for ( int o = 0; o < i.Length; o++ )
+			for ( int o = 0; o < positions.Length; o++ )
 			{
-				i[o] = o;
+				positions[o] = o;
 			}
 			
-			for ( int o = 0; o < i.Length; o++ )
+			for ( int o = 0; o < positions.Length; o++ )
 			{
-				int rando = UnityEngine.Random.Range ( 0, i.Length );
+				int rando = UnityEngine.Random.Range ( 0, positions.Length );
 				
-				int temp = i[o];
-				i[o] = i[rando];
-				i[rando] = temp;
+				int temp = positions[o];
+				positions[o] = positions[rando];
+				positions[rando] = temp;
 			}
 			
 			
@@ -60,14 +60,14 @@ namespace FictionEngine.Engine.Effects
 			// Si d = 2, alors que l = 4, doit prendre 2....
 			int l = Mathf.Min ( number, hashedTags.Length );
 			
-			int[] nbs = new int[l];
+			int[] pickedTags = new int[l];
 			
 			for ( int o = 0; o < l; o++ )
 			{
-				nbs[o] = hashedTags[i[o]];
+				pickedTags[o] = hashedTags[positions[o]];
 			}
 			
-			story.AddTags ( nbs, mask );
+			story.AddTags ( pickedTags, mask );
 		}
 	}
 }

@@ -47,20 +47,20 @@ namespace FictionEngine.Engine.Effects
 			
 			// Shuffles the positions with the same swap as ActivateTagsAmongst, so neither the
 			// picking nor the result depends on list order.
-			int[] i = new int[hashedTags.Length];
+			int[] positions = new int[hashedTags.Length];
 
-            for (int o = 0; o < i.Length; o++)
+            for (int o = 0; o < positions.Length; o++)
             {
-                i[o] = o;
+                positions[o] = o;
             }
 
-            for (int o = 0; o < i.Length; o++)
+            for (int o = 0; o < positions.Length; o++)
             {
-                int rando = UnityEngine.Random.Range(0, i.Length);
+                int rando = UnityEngine.Random.Range(0, positions.Length);
 
-                int temp = i[o];
-                i[o] = i[rando];
-                i[rando] = temp;
+                int temp = positions[o];
+                positions[o] = positions[rando];
+                positions[rando] = temp;
             }
 
 
@@ -68,14 +68,14 @@ namespace FictionEngine.Engine.Effects
             // Si d = 2, alors que l = 4, doit prendre 2....
             int l = Mathf.Min(number, hashedTags.Length);
 
-            int[] nbs = new int[l];
+            int[] pickedTags = new int[l];
 
             for (int o = 0; o < l; o++)
             {
-                nbs[o] = hashedTags[i[o]];
+                pickedTags[o] = hashedTags[positions[o]];
             }
 
-            story.RemoveTags(nbs, mask);
+            story.RemoveTags(pickedTags, mask);
 		}
 	}
 }

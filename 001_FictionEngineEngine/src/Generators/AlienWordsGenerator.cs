@@ -17,15 +17,15 @@ namespace FictionEngine.Engine.Generators
 		/// </summary>
 		public string Generate (string word)
 		{
-			int numberOfWords = UnityEngine.Random.Range ( 2, 5 );
+			int numberOfSyllables = UnityEngine.Random.Range ( 2, 5 );
 			
 			int addDash = UnityEngine.Random.Range ( 0, 6 );
 			
 			string gen = "";
 			
-			for ( ; numberOfWords > 0; numberOfWords-- )
+			for ( ; numberOfSyllables > 0; numberOfSyllables-- )
 			{
-				if ( addDash == 1 && numberOfWords == 1 )
+				if ( addDash == 1 && numberOfSyllables == 1 )
 				{
 					gen += "-";
 				}

@@ -30,11 +30,11 @@ namespace FictionEngine.Engine.MatchResolvers
 		
 		
 		
-		public override string Resolve (string[] paramaters)
+		public override string Resolve (string[] parameters)
 		{
 			// Expects the key as the third word of the tag. The key includes anything up to the
 			// closing '>', since the whole match was split on spaces.
-			string v = CodedWords.instance.GetWordValue ( paramaters[2] );
+			string v = CodedWords.instance.GetWordValue ( parameters[2] );
 			
 			if ( m_toUpper )
 			{
