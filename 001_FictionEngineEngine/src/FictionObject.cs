@@ -171,9 +171,7 @@ namespace FictionEngine.Engine
 
         public virtual object GetPersistentData()
         {
-            PersistentData data = new PersistentData(used);
-
-            return data;
+            return new PersistentData(used);
         }
 
 
