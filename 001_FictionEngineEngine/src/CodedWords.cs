@@ -158,7 +158,7 @@ namespace FictionEngine.Engine
 
 
 		
-		#region EngineHook
+		#region MonoBehaviour Methods
 		// Use this for initialization
 		private void Awake ()
 		{

@@ -48,7 +48,7 @@ namespace FictionEngine.Engine
 
 
 
-        #region EngineHook
+        #region MonoBehaviour Methods
         private void Awake()
         {
             // The getter may already hold this object when another script read it first.

@@ -46,7 +46,7 @@ namespace FictionEngine.Engine
 		
 		
 		
-		#region EngineHook
+		#region MonoBehaviour Methods
 		/// <summary>
 		/// Unlike EngineSettings, this object is not kept across scene loads.
 		/// </summary>
