@@ -59,11 +59,11 @@ namespace Helper.UI
         /// </summary>
         public AnimationCurve CreateLinearCurve()
         {
-            float r = Mathf.Tan(Mathf.PI / 3);
-            AnimationCurve cu = new AnimationCurve();
-            cu.AddKey(new Keyframe(0, 0, r, r));
-            cu.AddKey(new Keyframe(1, 1, 0, 0));
-            return cu;
+            float tangent = Mathf.Tan(Mathf.PI / 3);
+            AnimationCurve curve = new AnimationCurve();
+            curve.AddKey(new Keyframe(0, 0, tangent, tangent));
+            curve.AddKey(new Keyframe(1, 1, 0, 0));
+            return curve;
         }
     }
 }

@@ -131,8 +131,8 @@ namespace Helper.Utilities
 			}
 			// Updating the size of the pop up.
 			m_text.rectTransform.SetSizeWithCurrentAnchors (RectTransform.Axis.Vertical, m_text.preferredHeight);
-			float y = Mathf.Abs(m_text.rectTransform.anchoredPosition.y) * 2 + m_text.preferredHeight + 20 + m_buttonHeight;
-			m_popupRectTransform.SetSizeWithCurrentAnchors (RectTransform.Axis.Vertical, y);
+			float height = Mathf.Abs(m_text.rectTransform.anchoredPosition.y) * 2 + m_text.preferredHeight + 20 + m_buttonHeight;
+			m_popupRectTransform.SetSizeWithCurrentAnchors (RectTransform.Axis.Vertical, height);
 			OnDisplay?.Invoke ();
 		}
 		#endregion
