@@ -21,7 +21,7 @@ namespace Helper.UI
 
             Hashtable hastable = new Hashtable();
             hastable.Add("Duration", .1f);
-            AnimationCurve curve = CreateLinearCurve();
+            AnimationCurve curve = CreateEaseOutCurve();
             hastable.Add("Curve", curve);
             hastable.Add("Target", target);
 
@@ -57,7 +57,7 @@ namespace Helper.UI
         /// <summary>
         /// Starts steep and eases out to flat: start tangent tan(60°) ≈ 1.73, end tangent 0.
         /// </summary>
-        public AnimationCurve CreateLinearCurve()
+        public AnimationCurve CreateEaseOutCurve()
         {
             float tangent = Mathf.Tan(Mathf.PI / 3);
             AnimationCurve curve = new AnimationCurve();
