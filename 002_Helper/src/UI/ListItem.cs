@@ -95,7 +95,7 @@ namespace Helper.UI
         {
             m_button.interactable = false;
             if (onSelection != null)
-                onSelection((IListItem)this);
+                onSelection(this);
         }
 
         /// <summary>

@@ -106,8 +106,7 @@ namespace Helper.UI
 
         public override string ToString()
         {
-            string e = "active : " + m_active.ToString();
-            return e;
+            return "active : " + m_active.ToString();
         }
     }
 }

@@ -21,8 +21,7 @@ namespace Helper.UI
 
             Hashtable hastable = new Hashtable();
             hastable.Add("Duration", .1f);
-            AnimationCurve curve = CreateEaseOutCurve();
-            hastable.Add("Curve", curve);
+            hastable.Add("Curve", CreateEaseOutCurve());
             hastable.Add("Target", target);
 
             m_animation.Initialize(hastable);
