@@ -118,7 +118,7 @@ namespace FictionEngine.Template.Classic
                 if (m_recipient.enabled)
                 {
 
-                    m_recipient.sprite = m_recipients.GetRecipientTexture((int)obj.recipient);
+                    m_recipient.sprite = m_recipients.GetRecipientTexture(obj.recipient);
 
                 }
 
