@@ -13,7 +13,7 @@ namespace FictionEngine.Template.Classic
     {
         
         private RectTransform m_rectTransform;
-        private bool m_sprite;
+        private bool m_spriteMode;
         private string m_last;
         private bool m_initialize;
         private bool m_noTransition;
@@ -31,7 +31,7 @@ namespace FictionEngine.Template.Classic
         public bool spriteMode
         {
 
-            get { return m_sprite; }
+            get { return m_spriteMode; }
 
         }
 
@@ -178,7 +178,7 @@ namespace FictionEngine.Template.Classic
             UnityEngine.Object obj;
             // Once one texture has been seen, every later load asks for a Sprite; otherwise any
             // asset type is loaded and a Texture2D is reloaded as a Sprite.
-            if (m_sprite)
+            if (m_spriteMode)
             {
 
                 obj = Resources.Load<Sprite>(path);
@@ -192,7 +192,7 @@ namespace FictionEngine.Template.Classic
                 {
 
                     obj = Resources.Load<Sprite>(path);
-                    m_sprite = true;
+                    m_spriteMode = true;
 
                 }
 

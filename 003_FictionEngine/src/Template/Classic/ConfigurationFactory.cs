@@ -14,7 +14,7 @@ namespace FictionEngine.Template.Classic
         #region Fields
 
         /// <summary> The template gameobject. </summary>
-        private GameObject m_obj;
+        private GameObject m_template;
 
         #endregion
 
@@ -36,7 +36,7 @@ namespace FictionEngine.Template.Classic
             // example "Templates/" + "Classic").
             GameObject obj = Resources.Load(templatesFolder + template) as GameObject;
             
-            // Start checks m_obj and skips every setting when no template was loaded.
+            // Start checks m_template and skips every setting when no template was loaded.
             if (obj == null)
             {
                 Debug.LogError("There is no template " + template + " in the folder Resources/" + templatesFolder);
@@ -45,7 +45,7 @@ namespace FictionEngine.Template.Classic
             
             // The template is instantiated in Awake so that the Find calls in Start can reach the
             // objects it contains.
-            m_obj = Instantiate(obj);
+            m_template = Instantiate(obj);
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace FictionEngine.Template.Classic
         /// </summary>
         private void Start()
         {
-            if(m_obj == null)
+            if(m_template == null)
             {
                 return;
             }
