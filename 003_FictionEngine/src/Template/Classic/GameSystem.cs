@@ -239,7 +239,7 @@ namespace FictionEngine.Template.Classic
 
                 // If any choice is not player input, the game picks one at random without asking
                 // anyone.
-                if (!IsPlayerTurn(nextObjs)) //All objs aren't in PlayerInput mode
+                if (!ArePlayerInputs(nextObjs)) //All objs aren't in PlayerInput mode
                 {
                     nextObjs = new IFictionObject[] { SelectRandom(nextObjs) };
                     autoSelect = true;
@@ -317,7 +317,7 @@ namespace FictionEngine.Template.Classic
         }
 
         //Check if all punch are in playerInput mode.
-        private bool IsPlayerTurn(IFictionObject[] objs)
+        private bool ArePlayerInputs(IFictionObject[] objs)
         {
             for (int i = 0; i < objs.Length; i++)
             {
